@@ -299,25 +299,25 @@ namespace WelmeTro.Forms
         {
             this.m_Form.m_strDatasourceHash = MD5Hasher.CreateMD5Hash(this.txtDatabase + this.cmbTable.Text);
 
-            RegistryEditer.SetKeyFolder(RegistryKeys.Access.ACCESS_FOLDER);
+            RegistryEditer.SetKeyFolder(RegistryKeys.Access.AccessTab);
 
-            RegistryEditer.Write(RegistryKeys.Access.ACCESS_DATABASE, this.txtDatabase.Text);
-            RegistryEditer.Write(RegistryKeys.Access.ACCESS_DATABASEPWD, this.m_objAccess.m_strPassword);
-            RegistryEditer.Write(RegistryKeys.Access.ACCESS_TABLE, this.cmbTable.Text);
+            RegistryEditer.Write(RegistryKeys.Access.DatabaseFile, this.txtDatabase.Text);
+            RegistryEditer.Write(RegistryKeys.Access.Password, this.m_objAccess.m_strPassword);
+            RegistryEditer.Write(RegistryKeys.Access.Table, this.cmbTable.Text);
         }
         private void ReadRegSettings()
         {
             // Lets the page finish painting before the connection attempt, which may block.
             Application.DoEvents();
 
-            RegistryEditer.SetKeyFolder(RegistryKeys.Access.ACCESS_FOLDER);
+            RegistryEditer.SetKeyFolder(RegistryKeys.Access.AccessTab);
 
             string strValue = string.Empty;
 
-            RegistryEditer.Read(RegistryKeys.Access.ACCESS_DATABASE, ref strValue);
+            RegistryEditer.Read(RegistryKeys.Access.DatabaseFile, ref strValue);
             this.txtDatabase.Text = strValue;
 
-            RegistryEditer.Read(RegistryKeys.Access.ACCESS_DATABASEPWD, ref strValue);
+            RegistryEditer.Read(RegistryKeys.Access.Password, ref strValue);
 
             // A stored password is handed to the connection first, so that Connect can skip the
             // prompt.
@@ -334,7 +334,7 @@ namespace WelmeTro.Forms
             // nothing to select.
             if (cmbTable.Visible == true)
             {
-                RegistryEditer.Read(RegistryKeys.Access.ACCESS_TABLE, ref strValue);
+                RegistryEditer.Read(RegistryKeys.Access.Table, ref strValue);
 
                 // FindString matches by prefix. A table that no longer exists leaves the
                 // placeholder selected.

@@ -455,7 +455,7 @@ namespace WelmeTro.Forms
             // The hash covers the file, delimiter, qualifier and header flag but not duplicate
             // removal, so toggling only that option yields the same hash.
             m_Form.m_strDatasourceHash = MD5Hasher.CreateMD5Hash(txtCSVFile.Text + cbbxDelimiters.Text + cbbxTextQualifier.Text + cbxFirstRowHeader.Checked);
-            RegistryEditer.SetKeyFolder(RegistryKeys.Csv.KeyFolder);
+            RegistryEditer.SetKeyFolder(RegistryKeys.Csv.CsvTab);
             RegistryEditer.Write(RegistryKeys.Csv.File, txtCSVFile.Text);
             RegistryEditer.Write(RegistryKeys.Csv.Delimiter, cbbxDelimiters.Text);
             RegistryEditer.Write(RegistryKeys.Csv.TextQualifier, cbbxTextQualifier.Text);
@@ -469,11 +469,11 @@ namespace WelmeTro.Forms
             }
             if (cbxRemoveDuplicateRecords.Checked == true)
             {
-                RegistryEditer.Write(RegistryKeys.Csv.RemoveDuplicates, @"1");
+                RegistryEditer.Write(RegistryKeys.Csv.SkipDuplicates, @"1");
             }
             else
             {
-                RegistryEditer.Write(RegistryKeys.Csv.RemoveDuplicates, @"0");
+                RegistryEditer.Write(RegistryKeys.Csv.SkipDuplicates, @"0");
             }
         } // end function
 
@@ -487,7 +487,7 @@ namespace WelmeTro.Forms
             // Lets pending control events run while the flag is false, so they are dropped instead
             // of refreshing with partial settings.
             Application.DoEvents();
-            RegistryEditer.SetKeyFolder(RegistryKeys.Csv.KeyFolder);
+            RegistryEditer.SetKeyFolder(RegistryKeys.Csv.CsvTab);
             string strValue = string.Empty;
             // strValue is reused for every read; a flag value other than "1" or "0" leaves its
             // checkbox as it was.
@@ -502,7 +502,7 @@ namespace WelmeTro.Forms
             {
                 cbxFirstRowHeader.Checked = false;
             }
-            RegistryEditer.Read(RegistryKeys.Csv.RemoveDuplicates, ref strValue);
+            RegistryEditer.Read(RegistryKeys.Csv.SkipDuplicates, ref strValue);
             if (strValue == @"1")
             {
                 cbxRemoveDuplicateRecords.Checked = true;

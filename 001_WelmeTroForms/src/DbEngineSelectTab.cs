@@ -128,34 +128,34 @@ namespace WelmeTro.Forms
         /// </summary>
         private void SaveRegSettings()
         {
-            RegistryEditer.SetKeyFolder(RegistryKeys.DbEngineSelect.KeyFolder);
+            RegistryEditer.SetKeyFolder(RegistryKeys.DbEngineSelect.DbEngineSelectTab);
 
             if (rbAccess.Checked == true)
             {
-                RegistryEditer.Write(RegistryKeys.DbEngineSelect.Engine, @"Access");
+                RegistryEditer.Write(RegistryKeys.DbEngineSelect.DbEngineSelect, @"Access");
             }
             else if (rbGenericDatabase.Checked == true)
             {
-                RegistryEditer.Write(RegistryKeys.DbEngineSelect.Engine, @"GenericDatabase");
+                RegistryEditer.Write(RegistryKeys.DbEngineSelect.DbEngineSelect, @"GenericDatabase");
             }
             else if (rbMSSQL.Checked == true)
             {
-                RegistryEditer.Write(RegistryKeys.DbEngineSelect.Engine, @"Mssql");
+                RegistryEditer.Write(RegistryKeys.DbEngineSelect.DbEngineSelect, @"Mssql");
             }
             else if (rbMySQL.Checked == true)
             {
-                RegistryEditer.Write(RegistryKeys.DbEngineSelect.Engine, @"Mysql");
+                RegistryEditer.Write(RegistryKeys.DbEngineSelect.DbEngineSelect, @"Mysql");
             }
         } // end function
 
         private void ReadRegSettings()
         {
-            RegistryEditer.SetKeyFolder(RegistryKeys.DbEngineSelect.KeyFolder);
+            RegistryEditer.SetKeyFolder(RegistryKeys.DbEngineSelect.DbEngineSelectTab);
 
             string strValue = string.Empty;
             // Only the four exact, case-sensitive strings written by SaveRegSettings are
             // recognised.
-            RegistryEditer.Read(RegistryKeys.DbEngineSelect.Engine.ToString(), ref strValue);
+            RegistryEditer.Read(RegistryKeys.DbEngineSelect.DbEngineSelect.ToString(), ref strValue);
 
             if (strValue == @"Access")
             {

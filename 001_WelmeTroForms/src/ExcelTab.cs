@@ -354,7 +354,7 @@ namespace WelmeTro.Forms
         {
             m_Form.m_strDatasourceHash = WelmeTro.Core.MD5Hasher.CreateMD5Hash(txtExcelFile.Text + cbbxSheets.Text + cbxFirstRowHeader.Checked);
 
-            WelmeTro.Core.RegistryEditer.SetKeyFolder(WelmeTro.Core.RegistryKeys.Excel.KeyFolder);
+            WelmeTro.Core.RegistryEditer.SetKeyFolder(WelmeTro.Core.RegistryKeys.Excel.ExcelTab);
             WelmeTro.Core.RegistryEditer.Write(WelmeTro.Core.RegistryKeys.Excel.File, 
                 txtExcelFile.Text);
 
@@ -374,12 +374,12 @@ namespace WelmeTro.Forms
 
             if (cbxRemoveDuplicateRecords.Checked)
             {
-                WelmeTro.Core.RegistryEditer.Write(WelmeTro.Core.RegistryKeys.Excel.ExcludeDuplicates,
+                WelmeTro.Core.RegistryEditer.Write(WelmeTro.Core.RegistryKeys.Excel.SkipDuplicates,
                     "1");
             }
             else
             {
-                WelmeTro.Core.RegistryEditer.Write(WelmeTro.Core.RegistryKeys.Excel.ExcludeDuplicates,
+                WelmeTro.Core.RegistryEditer.Write(WelmeTro.Core.RegistryKeys.Excel.SkipDuplicates,
                     "0");
             }
 
@@ -389,7 +389,7 @@ namespace WelmeTro.Forms
         {
             Application.DoEvents();
 
-            WelmeTro.Core.RegistryEditer.SetKeyFolder(WelmeTro.Core.RegistryKeys.Excel.KeyFolder);
+            WelmeTro.Core.RegistryEditer.SetKeyFolder(WelmeTro.Core.RegistryKeys.Excel.ExcelTab);
     
             string strValue = string.Empty;
 
@@ -407,7 +407,7 @@ namespace WelmeTro.Forms
                 cbxFirstRowHeader.Checked = false;
             }
 
-            WelmeTro.Core.RegistryEditer.Read(WelmeTro.Core.RegistryKeys.Excel.ExcludeDuplicates, ref strValue);
+            WelmeTro.Core.RegistryEditer.Read(WelmeTro.Core.RegistryKeys.Excel.SkipDuplicates, ref strValue);
             if (strValue == "1")
             {
                 cbxRemoveDuplicateRecords.Checked = true;

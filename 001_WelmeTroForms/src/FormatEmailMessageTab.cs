@@ -8,7 +8,7 @@ using WelmeTro.Core;
 namespace WelmeTro.Forms
 {
     /// <summary>
-    /// Wizard step that turns every record of the current data table into one e-mail, using the
+    /// Wizard step that turns every record selected on the records page into one e-mail, using the
     /// chosen recipient column and %Field% placeholders in subject and body, and saves the form
     /// settings per data source.
     /// </summary>
@@ -188,8 +188,9 @@ namespace WelmeTro.Forms
                 //create messages
                 foreach (DataRow row in m_Form.m_dtRecords.Rows)
                 {
-                    // Rows with an empty recipient value are skipped and produce no message.
-                    if ((strEMail = row[iIndexOf].ToString()) == string.Empty)
+                    // Rows with an empty recipient value are skipped and produce no message, as are
+                    // rows unchecked on the records page (column 0 is the selection flag).
+                    if ((strEMail = row[iIndexOf].ToString()) == string.Empty || row[0].ToString() == "False")
                         continue;
 
                     strBody = txtEmailMessage.Text;
@@ -367,25 +368,25 @@ namespace WelmeTro.Forms
         {
             // Settings are stored under a key made from the current data source and its hash, so
             // each source keeps its own message template.
-            RegistryEditer.SetKeyFolder(string.Format("{0}\\{1}\\{2}", RegistryKeys.FormatEmail.Invoices, m_Form.m_strCurrDatasource, m_Form.m_strDatasourceHash));
-            RegistryEditer.Write(RegistryKeys.FormatEmail.To, cbbxTo.Text);
+            RegistryEditer.SetKeyFolder(string.Format("{0}\\{1}\\{2}", RegistryKeys.FormatEmail.FormatEmailTab, m_Form.m_strCurrDatasource, m_Form.m_strDatasourceHash));
+            RegistryEditer.Write(RegistryKeys.FormatEmail.Recipient, cbbxTo.Text);
             RegistryEditer.Write(RegistryKeys.FormatEmail.Format, cbbxFormat.Text);
             RegistryEditer.Write(RegistryKeys.FormatEmail.Priority, cbbxPriority.Text);
             RegistryEditer.Write(RegistryKeys.FormatEmail.CharacterSet, cbbxCharacterSet.Text);
             RegistryEditer.Write(RegistryKeys.FormatEmail.Message, txtEmailMessage.Text);
             RegistryEditer.Write(RegistryKeys.FormatEmail.Subject, txtSubject.Text);
-            RegistryEditer.Write(RegistryKeys.FormatEmail.CC, txtCc.Text);
-            RegistryEditer.Write(RegistryKeys.FormatEmail.BCC, txtBcc.Text);
+            RegistryEditer.Write(RegistryKeys.FormatEmail.Cc, txtCc.Text);
+            RegistryEditer.Write(RegistryKeys.FormatEmail.Bcc, txtBcc.Text);
         }
 
         private void ReadRegSettings()
         {
             // Lets pending UI messages run before the controls are changed.
             Application.DoEvents();
-            RegistryEditer.SetKeyFolder(string.Format("{0}\\{1}\\{2}", RegistryKeys.FormatEmail.Invoices, m_Form.m_strCurrDatasource, m_Form.m_strDatasourceHash));
+            RegistryEditer.SetKeyFolder(string.Format("{0}\\{1}\\{2}", RegistryKeys.FormatEmail.FormatEmailTab, m_Form.m_strCurrDatasource, m_Form.m_strDatasourceHash));
             string strValue = string.Empty;
 
-            RegistryEditer.Read(RegistryKeys.FormatEmail.To, ref strValue);
+            RegistryEditer.Read(RegistryKeys.FormatEmail.Recipient, ref strValue);
             if (strValue != string.Empty)
             {
                 // FindString matches by prefix and ignores case, so a saved name can select a
@@ -434,10 +435,10 @@ namespace WelmeTro.Forms
 
             // strValue is reused by ref from the previous read; if a read leaves it unchanged, the
             // earlier value carries over into this box.
-            RegistryEditer.Read(RegistryKeys.FormatEmail.CC, ref strValue);
+            RegistryEditer.Read(RegistryKeys.FormatEmail.Cc, ref strValue);
             txtCc.Text = strValue;
 
-            RegistryEditer.Read(RegistryKeys.FormatEmail.BCC, ref strValue);
+            RegistryEditer.Read(RegistryKeys.FormatEmail.Bcc, ref strValue);
             txtBcc.Text = strValue;
 
             RegistryEditer.Read(RegistryKeys.FormatEmail.Subject, ref strValue);

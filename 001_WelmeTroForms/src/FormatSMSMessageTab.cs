@@ -417,40 +417,40 @@ namespace WelmeTro.Forms
     {
       // Settings are stored per data source and per data source hash, so each source keeps its own
       // choices.
-      RegistryEditer.SetKeyFolder(string.Format(@"{0}\{1}\{2}", RegistryKeys.FormatSMS.AG_SMSBULK_FORMATSMS, m_Form.m_strCurrDatasource, m_Form.m_strDatasourceHash));
-      RegistryEditer.Write(RegistryKeys.FormatSMS.TO_FIELD, cbbxToField.Text);
-      RegistryEditer.Write(RegistryKeys.FormatSMS.FORMAT, cbbxFormat.Text);
-      RegistryEditer.Write(RegistryKeys.FormatSMS.PRIORITY, cbbxPriority.Text);
-      RegistryEditer.Write(RegistryKeys.FormatSMS.CHARACTERSET, cbbxCharacterSet.Text);
+      RegistryEditer.SetKeyFolder(string.Format(@"{0}\{1}\{2}", RegistryKeys.FormatSMS.FormatSMSTab, m_Form.m_strCurrDatasource, m_Form.m_strDatasourceHash));
+      RegistryEditer.Write(RegistryKeys.FormatSMS.Recipient, cbbxToField.Text);
+      RegistryEditer.Write(RegistryKeys.FormatSMS.Format, cbbxFormat.Text);
+      RegistryEditer.Write(RegistryKeys.FormatSMS.Priority, cbbxPriority.Text);
+      RegistryEditer.Write(RegistryKeys.FormatSMS.CharacterSet, cbbxCharacterSet.Text);
       if (cbFlash.Checked == true)
       {
-        RegistryEditer.Write(RegistryKeys.FormatSMS.FLASHMESSAGE, "1");
+        RegistryEditer.Write(RegistryKeys.FormatSMS.Flash, "1");
       }
       else
       {
-        RegistryEditer.Write(RegistryKeys.FormatSMS.FLASHMESSAGE, "0");
+        RegistryEditer.Write(RegistryKeys.FormatSMS.Flash, "0");
       }
       if (cbUDH.Checked == true)
       {
-        RegistryEditer.Write(RegistryKeys.FormatSMS.UDH, "1");
+        RegistryEditer.Write(RegistryKeys.FormatSMS.Udh, "1");
       }
       else
       {
-        RegistryEditer.Write(RegistryKeys.FormatSMS.UDH, "0");
+        RegistryEditer.Write(RegistryKeys.FormatSMS.Udh, "0");
       }
-      RegistryEditer.Write(RegistryKeys.FormatSMS.MESSAGEFORMAT, txtMessageFormat.Text);
+      RegistryEditer.Write(RegistryKeys.FormatSMS.Message, txtMessageFormat.Text);
     }
 
     private void ReadRegSettings()
     {
       // Pumps pending UI messages before the combos and text are changed from stored values.
       Application.DoEvents();
-      RegistryEditer.SetKeyFolder(string.Format(@"{0}\{1}\{2}", RegistryKeys.FormatSMS.AG_SMSBULK_FORMATSMS, m_Form.m_strCurrDatasource, m_Form.m_strDatasourceHash));
+      RegistryEditer.SetKeyFolder(string.Format(@"{0}\{1}\{2}", RegistryKeys.FormatSMS.FormatSMSTab, m_Form.m_strCurrDatasource, m_Form.m_strDatasourceHash));
       // ophalen van de waarden
       string sValue = string.Empty;
       // sValue is reused for every read, so a key that leaves it untouched would carry over the
       // previous value.
-      RegistryEditer.Read(RegistryKeys.FormatSMS.TO_FIELD, ref sValue);
+      RegistryEditer.Read(RegistryKeys.FormatSMS.Recipient, ref sValue);
       if (sValue != string.Empty)
       {
         int iFound = -1;
@@ -459,7 +459,7 @@ namespace WelmeTro.Forms
         if (iFound != -1)
           cbbxToField.SelectedIndex = iFound;
       }
-      RegistryEditer.Read(RegistryKeys.FormatSMS.FORMAT, ref sValue);
+      RegistryEditer.Read(RegistryKeys.FormatSMS.Format, ref sValue);
       if (sValue != string.Empty)
       {
         int iFound = -1;
@@ -467,7 +467,7 @@ namespace WelmeTro.Forms
         if (iFound != -1)
           cbbxFormat.SelectedIndex = iFound;
       }
-      RegistryEditer.Read(RegistryKeys.FormatSMS.CHARACTERSET, ref sValue);
+      RegistryEditer.Read(RegistryKeys.FormatSMS.CharacterSet, ref sValue);
       if (sValue != string.Empty)
       {
         int iFound = -1;
@@ -475,7 +475,7 @@ namespace WelmeTro.Forms
         if (iFound != -1)
           cbbxCharacterSet.SelectedIndex = iFound;
       }
-      RegistryEditer.Read(RegistryKeys.FormatSMS.PRIORITY, ref sValue);
+      RegistryEditer.Read(RegistryKeys.FormatSMS.Priority, ref sValue);
       if (sValue != string.Empty)
       {
         int iFound = -1;
@@ -483,7 +483,7 @@ namespace WelmeTro.Forms
         if (iFound != -1)
           cbbxPriority.SelectedIndex = iFound;
       }
-      RegistryEditer.Read(RegistryKeys.FormatSMS.FLASHMESSAGE, ref sValue);
+      RegistryEditer.Read(RegistryKeys.FormatSMS.Flash, ref sValue);
       if (sValue == "1")
       {
         cbFlash.Checked = true;
@@ -492,7 +492,7 @@ namespace WelmeTro.Forms
       {
         cbFlash.Checked = false;
       }
-      RegistryEditer.Read(RegistryKeys.FormatSMS.UDH, ref sValue);
+      RegistryEditer.Read(RegistryKeys.FormatSMS.Udh, ref sValue);
       if (sValue == "1")
       {
         cbUDH.Checked = true;
@@ -503,7 +503,7 @@ namespace WelmeTro.Forms
       }
       // Assigning the template raises TextChanged, which resets the overview and re-evaluates the
       // Next button.
-      RegistryEditer.Read(RegistryKeys.FormatSMS.MESSAGEFORMAT, ref sValue);
+      RegistryEditer.Read(RegistryKeys.FormatSMS.Message, ref sValue);
       txtMessageFormat.Text = sValue;
     }
 

@@ -66,9 +66,9 @@ namespace WelmeTro.Forms
 
             // Records are read only if the connection opens. Either failure leaves iRetVal
             // non-zero and its text in strError.
-            if ((iRetVal = m_objGenericDatabase.InitGenericDatabaseConnection(out strError, txtConnectionstring.Text)) == 0)
+            if ((iRetVal = m_objGenericDatabase.InitGenericDatabaseConnection(ref strError, txtConnectionstring.Text)) == 0)
             {
-                if ((iRetVal = m_objGenericDatabase.GetAllRecords(out strError, out m_dtRecords, m_strTable)) == 0)
+                if ((iRetVal = m_objGenericDatabase.GetAllRecords(ref strError, ref m_dtRecords, m_strTable)) == 0)
                 {
                     dgvPreview.DataSource = m_dtRecords;
                     iRetVal = 0;                
@@ -200,7 +200,7 @@ namespace WelmeTro.Forms
 
             // Records are fetched again over the connection opened by the last successful connect,
             // using the table captured then.
-            if ((iRetVal = m_objGenericDatabase.GetAllRecords(out strError, out m_dtRecords, m_strTable)) == 0)
+            if ((iRetVal = m_objGenericDatabase.GetAllRecords(ref strError, ref m_dtRecords, m_strTable)) == 0)
             {
 
                 m_Form.m_dtRecords = m_dtRecords;
@@ -233,9 +233,9 @@ namespace WelmeTro.Forms
             // either one changes it.
             m_Form.m_strDatasourceHash = WelmeTro.Core.MD5Hasher.CreateMD5Hash(txtConnectionstring.Text + txtTable.Text);
 
-            WelmeTro.Core.RegistryEditer.SetKeyFolder(Core.RegistryKeys.GenericDatabase.GenericDatabase);
-            WelmeTro.Core.RegistryEditer.Write(Core.RegistryKeys.GenericDatabase.CONNECTIONSTRING, txtConnectionstring.Text);
-            WelmeTro.Core.RegistryEditer.Write(Core.RegistryKeys.GenericDatabase.TABLE, txtTable.Text);
+            WelmeTro.Core.RegistryEditer.SetKeyFolder(Core.RegistryKeys.GenericDatabase.GenericDatabaseTab);
+            WelmeTro.Core.RegistryEditer.Write(Core.RegistryKeys.GenericDatabase.ConnectionString, txtConnectionstring.Text);
+            WelmeTro.Core.RegistryEditer.Write(Core.RegistryKeys.GenericDatabase.Table, txtTable.Text);
         }
 
         /// <summary>
@@ -246,15 +246,15 @@ namespace WelmeTro.Forms
             // Lets the tab paint before the registry read and the possible connect.
             Application.DoEvents();
 
-            WelmeTro.Core.RegistryEditer.SetKeyFolder(Core.RegistryKeys.GenericDatabase.GenericDatabase);
+            WelmeTro.Core.RegistryEditer.SetKeyFolder(Core.RegistryKeys.GenericDatabase.GenericDatabaseTab);
             string strValue = String.Empty;
 
-            WelmeTro.Core.RegistryEditer.Read(Core.RegistryKeys.GenericDatabase.CONNECTIONSTRING, out strValue);
+            WelmeTro.Core.RegistryEditer.Read(Core.RegistryKeys.GenericDatabase.ConnectionString, ref strValue);
             // Setting Text raises TextChanged, so CheckTextBoxes updates the Connect button after
             // each restored value.
             txtConnectionstring.Text = strValue;
 
-            WelmeTro.Core.RegistryEditer.Read(Core.RegistryKeys.GenericDatabase.TABLE, out strValue);
+            WelmeTro.Core.RegistryEditer.Read(Core.RegistryKeys.GenericDatabase.Table, ref strValue);
             txtTable.Text = strValue;
 
             // Connects automatically only when both values were saved. By then CheckTextBoxes has

@@ -135,7 +135,7 @@ namespace WelmeTro.Forms
 
             // Fetches again instead of reusing m_dtResults, so the records passed on match the
             // server at the time Next is pressed, not at connect time.
-            if ((iRetVal = m_objLDAP.GetRecords(out strOutError, out dtRecords)) != 0)
+            if ((iRetVal = m_objLDAP.GetRecords(ref strOutError, ref dtRecords)) != 0)
             {
                 MessageBox.Show(Core.SMSBulkErrors.GetErrorMessage(iRetVal, strOutError),
                                 m_Form.Text,
@@ -173,17 +173,17 @@ namespace WelmeTro.Forms
             int iRetVal = -1;
             string strError = String.Empty;
 
-            m_objLDAP = new Core.Database.LDAP(out strError, 
+            m_objLDAP = new Core.Database.LDAP(ref strError, 
                                                txtServer.Text, 
                                                txtUser.Text, 
                                                txtPassword.Text,
-                                               out iRetVal);
+                                               ref iRetVal);
 
             if (iRetVal == 0)
             {
                 m_dtResults = new DataTable();
 
-                if ((iRetVal = m_objLDAP.GetRecords(out strError, out m_dtResults)) == 0)
+                if ((iRetVal = m_objLDAP.GetRecords(ref strError, ref m_dtResults)) == 0)
                 {
                     // Clearing DataSource first makes the grid drop its old binding and columns
                     // before binding the new table.
@@ -229,10 +229,10 @@ namespace WelmeTro.Forms
             // hash.
             m_Form.m_strDatasourceHash = WelmeTro.Core.MD5Hasher.CreateMD5Hash(txtServer.Text);
 
-            WelmeTro.Core.RegistryEditer.SetKeyFolder(Core.RegistryKeys.LDAP.LDAP);
-            WelmeTro.Core.RegistryEditer.Write(Core.RegistryKeys.LDAP.SERVER, txtServer.Text);
-            WelmeTro.Core.RegistryEditer.Write(Core.RegistryKeys.LDAP.USER, txtUser.Text);
-            WelmeTro.Core.RegistryEditer.Write(Core.RegistryKeys.LDAP.PASSWORD, txtPassword.Text);
+            WelmeTro.Core.RegistryEditer.SetKeyFolder(Core.RegistryKeys.LDAP.LDAPTab);
+            WelmeTro.Core.RegistryEditer.Write(Core.RegistryKeys.LDAP.Host, txtServer.Text);
+            WelmeTro.Core.RegistryEditer.Write(Core.RegistryKeys.LDAP.Login, txtUser.Text);
+            WelmeTro.Core.RegistryEditer.Write(Core.RegistryKeys.LDAP.Password, txtPassword.Text);
         }
 
         /// <summary>
@@ -240,16 +240,16 @@ namespace WelmeTro.Forms
         /// </summary>
         private void ReadRegSettings()
         {
-            WelmeTro.Core.RegistryEditer.SetKeyFolder(Core.RegistryKeys.LDAP.LDAP);
+            WelmeTro.Core.RegistryEditer.SetKeyFolder(Core.RegistryKeys.LDAP.LDAPTab);
             string strValue = String.Empty;
         
-            WelmeTro.Core.RegistryEditer.Read(Core.RegistryKeys.LDAP.USER, out strValue);
+            WelmeTro.Core.RegistryEditer.Read(Core.RegistryKeys.LDAP.Login, ref strValue);
             txtUser.Text = strValue;
 
-            WelmeTro.Core.RegistryEditer.Read(Core.RegistryKeys.LDAP.PASSWORD, out strValue);
+            WelmeTro.Core.RegistryEditer.Read(Core.RegistryKeys.LDAP.Password, ref strValue);
             txtPassword.Text = strValue;
 
-            WelmeTro.Core.RegistryEditer.Read(Core.RegistryKeys.LDAP.SERVER, out strValue);
+            WelmeTro.Core.RegistryEditer.Read(Core.RegistryKeys.LDAP.Host, ref strValue);
            
             // User and password are always restored, but an automatic connect happens only when a
             // server was saved.

@@ -365,25 +365,25 @@ namespace WelmeTro.Forms
             // with the database and table names.
             m_Form.m_strDatasourceHash = WelmeTro.Core.MD5Hasher.CreateMD5Hash(txtServer + cmbDatabase.Text + cmbTable.Text);
 
-            WelmeTro.Core.RegistryEditer.SetKeyFolder(WelmeTro.Core.RegistryKeys.MSSQL.KeyFolder);
+            WelmeTro.Core.RegistryEditer.SetKeyFolder(WelmeTro.Core.RegistryKeys.MSSQL.MSSQLTab);
 
 
-            WelmeTro.Core.RegistryEditer.Write(WelmeTro.Core.RegistryKeys.MSSQL.Server,
+            WelmeTro.Core.RegistryEditer.Write(WelmeTro.Core.RegistryKeys.MSSQL.Host,
                 txtServer.Text);
 
             // User and password are written only for SQL authentication, so Windows mode keeps any
             // earlier values.
             if (rbWindows.Checked)
             {
-                WelmeTro.Core.RegistryEditer.Write(WelmeTro.Core.RegistryKeys.MSSQL.Authentication,
+                WelmeTro.Core.RegistryEditer.Write(WelmeTro.Core.RegistryKeys.MSSQL.AuthMethod,
                     "Windows");
             }
             else
             {
-                WelmeTro.Core.RegistryEditer.Write(WelmeTro.Core.RegistryKeys.MSSQL.Authentication,
+                WelmeTro.Core.RegistryEditer.Write(WelmeTro.Core.RegistryKeys.MSSQL.AuthMethod,
                     "Sql");
 
-                WelmeTro.Core.RegistryEditer.Write(WelmeTro.Core.RegistryKeys.MSSQL.User,
+                WelmeTro.Core.RegistryEditer.Write(WelmeTro.Core.RegistryKeys.MSSQL.Login,
                     txtUser.Text);
 
                 WelmeTro.Core.RegistryEditer.Write(WelmeTro.Core.RegistryKeys.MSSQL.Password,
@@ -406,13 +406,13 @@ namespace WelmeTro.Forms
             // Pumps pending window messages before the controls are filled from the registry.
             Application.DoEvents();
 
-            WelmeTro.Core.RegistryEditer.SetKeyFolder(WelmeTro.Core.RegistryKeys.MSSQL.KeyFolder);
+            WelmeTro.Core.RegistryEditer.SetKeyFolder(WelmeTro.Core.RegistryKeys.MSSQL.MSSQLTab);
 
             string strValue = string.Empty;
-            WelmeTro.Core.RegistryEditer.Read(WelmeTro.Core.RegistryKeys.MSSQL.Server, ref strValue);
+            WelmeTro.Core.RegistryEditer.Read(WelmeTro.Core.RegistryKeys.MSSQL.Host, ref strValue);
             txtServer.Text = strValue;
 
-            WelmeTro.Core.RegistryEditer.Read(WelmeTro.Core.RegistryKeys.MSSQL.Authentication, ref strValue);
+            WelmeTro.Core.RegistryEditer.Read(WelmeTro.Core.RegistryKeys.MSSQL.AuthMethod, ref strValue);
 
             if (strValue == "Windows")
             {
@@ -422,7 +422,7 @@ namespace WelmeTro.Forms
             {
                 rbSQL.Checked = true;
 
-                WelmeTro.Core.RegistryEditer.Read(WelmeTro.Core.RegistryKeys.MSSQL.User, ref strValue);
+                WelmeTro.Core.RegistryEditer.Read(WelmeTro.Core.RegistryKeys.MSSQL.Login, ref strValue);
 
                 // An empty saved user leaves the text box unchanged.
                 if (strValue != string.Empty)

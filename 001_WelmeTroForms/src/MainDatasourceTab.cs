@@ -101,32 +101,32 @@ namespace WelmeTro.Forms
 
         private void SaveRegSettings()
         {
-            RegistryEditer.SetKeyFolder(RegistryKeys.MainDatasource.root);
+            RegistryEditer.SetKeyFolder(RegistryKeys.MainDatasource.MainDatasourceTab);
             // Nothing is written when no button is checked, so the earlier saved value stays.
             if (rbCsv.Checked)
             {
-                RegistryEditer.Write(RegistryKeys.MainDatasource.Source, "Csv");
+                RegistryEditer.Write(RegistryKeys.MainDatasource.MainDatasource, "Csv");
             }
             else if (rbDatabase.Checked)
             {
-                RegistryEditer.Write(RegistryKeys.MainDatasource.Source, "Database");
+                RegistryEditer.Write(RegistryKeys.MainDatasource.MainDatasource, "Database");
             }
             else if (rbExcel.Checked)
             {
-                RegistryEditer.Write(RegistryKeys.MainDatasource.Source, "Excel");
+                RegistryEditer.Write(RegistryKeys.MainDatasource.MainDatasource, "Excel");
             }
             else if (rbLDAP.Checked)
             {
-                RegistryEditer.Write(RegistryKeys.MainDatasource.Source, "Ldap");
+                RegistryEditer.Write(RegistryKeys.MainDatasource.MainDatasource, "Ldap");
             }
         }
 
         private void ReadRegSettings()
         {
-            RegistryEditer.SetKeyFolder(RegistryKeys.MainDatasource.root);
+            RegistryEditer.SetKeyFolder(RegistryKeys.MainDatasource.MainDatasourceTab);
             string strValue = string.Empty;
 
-            RegistryEditer.Read(RegistryKeys.MainDatasource.Source, ref strValue);
+            RegistryEditer.Read(RegistryKeys.MainDatasource.MainDatasource, ref strValue);
             // Only these exact strings are recognised; any other stored value leaves the buttons
             // as they are.
             if (strValue == "Csv")

@@ -167,24 +167,24 @@ namespace WelmeTro.Forms
 		
 		private void SaveRegSettings()
 		{
-			RegistryEditer.SetKeyFolder(RegistryKeys.Main.Folder);
+			RegistryEditer.SetKeyFolder(RegistryKeys.Main.MainTab);
 			if (rbSMS.Checked == true)
-				RegistryEditer.Write(RegistryKeys.Main.UseDefaultChannel, "SMS");
+				RegistryEditer.Write(RegistryKeys.Main.ChannelType, "SMS");
 			else
-				RegistryEditer.Write(RegistryKeys.Main.UseDefaultChannel, "EMail");
+				RegistryEditer.Write(RegistryKeys.Main.ChannelType, "EMail");
 			
 			// Only the 4-character prefix is stored; ReadRegSettings matches it back to an entry
 			// with a FindString prefix search.
-			RegistryEditer.Write(RegistryKeys.Main.Channel, cbbxChannels.Text.Substring(0, 4));
+			RegistryEditer.Write(RegistryKeys.Main.ChannelID, cbbxChannels.Text.Substring(0, 4));
 		}
 
 		private void ReadRegSettings()
 		{
-			RegistryEditer.SetKeyFolder(RegistryKeys.Main.Folder);
+			RegistryEditer.SetKeyFolder(RegistryKeys.Main.MainTab);
 			string strValue = string.Empty;
 			// Any stored value other than "EMail" leaves the radio choice that Initialize already
 			// made.
-			RegistryEditer.Read(RegistryKeys.Main.UseDefaultChannel, ref strValue);
+			RegistryEditer.Read(RegistryKeys.Main.ChannelType, ref strValue);
 			if (strValue == "EMail")
 			{
 				this.rbEmail.Checked = true;
@@ -192,7 +192,7 @@ namespace WelmeTro.Forms
 			
 			// strValue still holds the type string if this read sets nothing, so the prefix search
 			// may then match nothing and leave the selection as it was.
-			RegistryEditer.Read(RegistryKeys.Main.Channel, ref strValue);
+			RegistryEditer.Read(RegistryKeys.Main.ChannelID, ref strValue);
 			if (strValue != string.Empty)
 			{
 				int iFoundChannel = this.cbbxChannels.FindString(strValue);

@@ -300,7 +300,7 @@ namespace WelmeTro.Forms
         {
             m_Form.m_strDatasourceHash = MD5Hasher.CreateMD5Hash(txtServer.Text + txtPort.Text + cmbDatabase.Text + cmbTable.Text);
 
-            RegistryEditer.SetKeyFolder(RegistryKeys.MySQL.Folder);
+            RegistryEditer.SetKeyFolder(RegistryKeys.MySQL.MySQLTab);
             RegistryEditer.Write(RegistryKeys.MySQL.Server, txtServer.Text);
             RegistryEditer.Write(RegistryKeys.MySQL.Port, txtPort.Text);
             RegistryEditer.Write(RegistryKeys.MySQL.User, txtUser.Text);
@@ -314,7 +314,7 @@ namespace WelmeTro.Forms
             Application.DoEvents();
 
             // Read settings
-            RegistryEditer.SetKeyFolder(RegistryKeys.MySQL.Folder);
+            RegistryEditer.SetKeyFolder(RegistryKeys.MySQL.MySQLTab);
             string strValue = string.Empty;
 
             RegistryEditer.Read(RegistryKeys.MySQL.Server, ref strValue);
