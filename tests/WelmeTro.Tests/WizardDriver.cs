@@ -65,7 +65,9 @@ namespace WelmeTro.Tests
             wizard.m_thread.SetApartmentState(ApartmentState.STA);
             wizard.m_thread.Start();
             wizard.Form = (frmMain)WaitFor(() => Application.OpenForms["frmMain"], "the wizard's window");
-            WaitFor(() => wizard.Form.IsHandleCreated && wizard.Ui(() => wizard.Form.Visible) ? "" : null, "the window shown");
+            // Shown follows Load, whose first page must be ready before the scenario looks at it.
+            FieldInfo shown = typeof(Form).GetField("shown_raised", BindingFlags.NonPublic | BindingFlags.Instance);
+            WaitFor(() => wizard.Form.IsHandleCreated && wizard.Ui(() => (bool)shown.GetValue(wizard.Form)) ? "" : null, "the window shown");
             return wizard;
         }
 
