@@ -93,6 +93,7 @@ namespace SMSMessagingServer.messages
 
                 message.ScheduledTime = this.txtSchedule.Text;
                 message.Subject = this.txtSubject.Text;
+                message.FromAddress = this.txtFrom.Text;
                 message.ToAddress = this.txtTo.Text;
                 message.CcAddress = this.txtCc.Text;
                 message.BccAddress = this.txtBcc.Text;

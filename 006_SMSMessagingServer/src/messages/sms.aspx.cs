@@ -77,6 +77,7 @@ namespace SMSMessagingServer.messages
                 message.Status = constants.MESSAGESTATUS_PENDING;
 
                 message.ScheduledTime = this.txtSchedule.Text;
+                message.FromAddress = this.txtFrom.Text;
                 message.ToAddress = this.txtTo.Text;
                 message.Body = this.txtBody.Text;
 
