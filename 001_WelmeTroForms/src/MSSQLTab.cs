@@ -244,9 +244,8 @@ namespace WelmeTro.Forms
 
                     cmbTable.Items.Clear();
                     cmbTable.Items.Add("Select Table");
-                    // The loop starts at row 1, so the first row returned by the query never
-                    // becomes an entry.
-                    for (int iRow = 1; iRow < dtTables.Rows.Count; iRow++)
+                    // Every row returned by the query, the first included, becomes an entry.
+                    for (int iRow = 0; iRow < dtTables.Rows.Count; iRow++)
                     {
                         cmbTable.Items.Add(dtTables.Rows[iRow].ItemArray[0].ToString());
                     }
@@ -316,9 +315,8 @@ namespace WelmeTro.Forms
                 {
                     cmbDatabase.Items.Clear();
                     cmbDatabase.Items.Add("Select Database");
-                    // The loop starts at row 1, so the first row returned by the query never
-                    // becomes a database entry.
-                    for (int iRow = 1; iRow < dtDatabases.Rows.Count; iRow++)
+                    // Every row returned by the query, the first included, becomes a database entry.
+                    for (int iRow = 0; iRow < dtDatabases.Rows.Count; iRow++)
                     {
                         cmbDatabase.Items.Add(dtDatabases.Rows[iRow].ItemArray[0].ToString());
                     }

@@ -215,7 +215,7 @@ namespace WelmeTro.Forms
                 cmbTable.Items.Add("Select Table");
 
                 // Update drop-down list with table list.
-                for (int i = 1; i < dtTablesList.Rows.Count; i++)
+                for (int i = 0; i < dtTablesList.Rows.Count; i++)
                 {
                     cmbTable.Items.Add(dtTablesList.Rows[i].ItemArray[0].ToString());
                 }
@@ -263,7 +263,7 @@ namespace WelmeTro.Forms
                     cmbDatabase.Items.Add("Select Database");
 
                     // Update drop-down list with database list.
-                    for (int i = 1; i < dtDatabaseList.Rows.Count; i++)
+                    for (int i = 0; i < dtDatabaseList.Rows.Count; i++)
                     {
                         cmbDatabase.Items.Add(dtDatabaseList.Rows[i].ItemArray[0].ToString());
                     }
