@@ -421,7 +421,8 @@ namespace WelmeTro.Forms
             RegistryEditer.Read(RegistryKeys.FormatEmail.Priority, ref strValue);
             if (strValue != string.Empty)
             {
-                int iIndex = cbbxPriority.FindString(strValue);
+                // Exact, as "High" and "Low" begin "Highest" and "Lowest".
+                int iIndex = cbbxPriority.FindStringExact(strValue);
                 if (iIndex != -1)
                 {
                     cbbxPriority.SelectedIndex = iIndex;

@@ -479,7 +479,8 @@ namespace WelmeTro.Forms
       if (sValue != string.Empty)
       {
         int iFound = -1;
-        iFound = cbbxPriority.FindString(sValue);
+        // Exact, as "High" and "Low" begin "Highest" and "Lowest".
+        iFound = cbbxPriority.FindStringExact(sValue);
         if (iFound != -1)
           cbbxPriority.SelectedIndex = iFound;
       }

@@ -161,8 +161,9 @@ namespace LumenWorks.Framework.IO.Csv
             dtSchema.Columns.Add(SchemaTableColumn.ColumnOrdinal, typeof(int));
             dtSchema.Columns.Add(SchemaTableColumn.DataType, typeof(Type));
             dtSchema.Columns.Add(SchemaTableColumn.AllowDBNull, typeof(bool));
+            dtSchema.Columns.Add(SchemaTableColumn.ColumnSize, typeof(int));
             for (int i = 0; i < Headers.Length; i++)
-                dtSchema.Rows.Add(Headers[i], i, typeof(string), true);
+                dtSchema.Rows.Add(Headers[i], i, typeof(string), true, -1);
             return dtSchema;
         }
 

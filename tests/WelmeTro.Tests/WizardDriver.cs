@@ -19,17 +19,20 @@ namespace WelmeTro.Tests
     {
         public static int Main(string[] args)
         {
+            int iExitCode = 0;
             try
             {
                 using (var wizard = WizardDriver.Start())
                     typeof(WizardTests).GetMethod(args[0]).Invoke(null, new object[] { wizard });
-                return 0;
             }
             catch (Exception exc)
             {
                 Console.WriteLine(exc);
-                return 1;
+                iExitCode = 1;
             }
+            // The wizard's thread may still wait in a dialog after a failed step.
+            Environment.Exit(iExitCode);
+            return iExitCode;
         }
 
         /// <summary>Starts a scenario under this test process's display, registry home and data folder.</summary>
@@ -44,9 +47,11 @@ namespace WelmeTro.Tests
             info.EnvironmentVariables["HOME"] = strHome;
             using (Process process = Process.Start(info))
             {
-                string strOutput = process.StandardOutput.ReadToEnd();
-                Assert.True(process.WaitForExit(120000));
-                Assert.True(process.ExitCode == 0, strOutput);
+                var output = process.StandardOutput.ReadToEndAsync();
+                if (!process.WaitForExit(120000))
+                    process.Kill();
+                string strOutput = output.Result;
+                Assert.True(process.HasExited && process.ExitCode == 0, strOutput);
                 return strOutput;
             }
         }
@@ -118,12 +123,31 @@ namespace WelmeTro.Tests
         public void Next()
         {
             Assert.True(NextEnabled, "Next is off on " + CurrentPage);
-            Post(() => Form.btnNext.PerformClick());
+            Turn(Form.btnNext);
         }
 
         public void Back()
         {
-            Post(() => Form.btnBack.PerformClick());
+            Turn(Form.btnBack);
+        }
+
+        /// <summary>
+        /// Clicks a page-turning button and waits until the new page's Initialize has ended or a
+        /// message box waits: the pages run Application.DoEvents, which would run the next step in
+        /// the middle of Initialize.
+        /// </summary>
+        private void Turn(Button btn)
+        {
+            Post(() => btn.PerformClick());
+            Settle();
+        }
+
+        private void Settle()
+        {
+            FieldInfo changing = typeof(frmMain).GetField("m_bChangingPage", BindingFlags.NonPublic | BindingFlags.Instance);
+            Ui(() => { });
+            WaitFor(() => !(bool)changing.GetValue(Form) || Application.OpenForms.Cast<Form>().Any(f => f.GetType().Name == "MessageBoxForm") ? "" : null, "the page turned");
+            Ui(() => { });
         }
 
         public void Click(string strButton)
@@ -161,6 +185,9 @@ namespace WelmeTro.Tests
             Form box = OpenDialog("MessageBoxForm");
             string strText = (string)box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box);
             Post(() => box.DialogResult = answer);
+            // The step that showed the box goes on once it has closed, perhaps to another page.
+            WaitFor(() => Application.OpenForms.Cast<Form>().Contains(box) ? null : "", "the message box closed");
+            Settle();
             return strText;
         }
 
@@ -180,13 +207,23 @@ namespace WelmeTro.Tests
                 controls.Single(c => c.GetType() == typeof(ComboBox) && ((ComboBox)c).DropDownStyle == ComboBoxStyle.DropDown).Text = strPath;
                 ((Button)controls.First(c => c is Button && c.Text.Replace("&", "") == "Open")).PerformClick();
             });
+            // The page goes on with the file once the dialog has closed.
+            WaitFor(() => Application.OpenForms.Cast<Form>().Contains(dialog) ? null : "", "the file dialog closed");
+            Settle();
+        }
+
+        /// <summary>Waits until the program has left Program.Main.</summary>
+        public void Ended()
+        {
+            Assert.True(m_thread.Join(30000), "the wizard did not end");
         }
 
         public void Dispose()
         {
             if (m_thread.IsAlive && Form.IsHandleCreated)
                 Form.BeginInvoke(new Action(() => Form.Close()));
-            Assert.True(m_thread.Join(30000), "the wizard did not end");
+            if (!m_thread.Join(30000))
+                Console.WriteLine("the wizard did not end");
         }
     }
 }

@@ -3,6 +3,8 @@ using System.Data;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
+using AXMMCFGLib;
+using WelmeTro.Core;
 using Xunit;
 
 namespace WelmeTro.Tests
@@ -70,6 +72,199 @@ namespace WelmeTro.Tests
             wizard.Check("Main_rbEmail", true);
             Assert.Equal(new[] { "(No outgoing E-Mail channels enabled)" }, wizard.Ui(() => cbbxChannels.Items.Cast<string>().ToArray()));
             Assert.False(wizard.NextEnabled);
+        }
+
+        // W2-W5, W8 for SMS, then W9 ////////////////////////////////////////
+
+        private static readonly XConstants C = new XConstants();
+
+        [Fact]
+        public void CsvRecipientsBecomeOneOutgoingSmsPerSelectedRowAndTheSettingsComeBack()
+        {
+            using (var store = NewStore())
+            {
+                string strHome = NewHome();
+                WizardHost.Run(store, strHome, nameof(SmsFromCsv));
+
+                XMessage[] messages = store.Messages();
+                Assert.Equal(new[] { "+31611111111", "+31633333333", "+31655555555" }, messages.Select(m => m.ToAddress));
+                Assert.Equal("Hi Ann \u2713 hi", messages[0].Body);
+                Assert.All(messages, m =>
+                {
+                    Assert.Equal(new[] { C.MESSAGETYPE_SMS, C.MESSAGEDIRECTION_OUT, C.MESSAGESTATUS_PENDING, 3002, C.MESSAGEPRIORITY_HIGH, C.MESSAGEBODYFORMAT_SMS_TEXT, C.MESSAGECHARSET_UNICODE, C.MESSAGEMODIFIER_SMS_FLASH | (5 << 16) },
+                                 new[] { m.TypeID, m.DirectionID, m.StatusID, m.ChannelID, m.Priority, m.BodyFormatID, m.CharsetID, m.Modifier });
+                });
+
+                // W9: a second run on the same registry finds every page as it was left, and sends data.
+                WizardHost.Run(store, strHome, nameof(SmsSettingsRestored));
+                XMessage[] data = store.Messages().Skip(3).ToArray();
+                Assert.Equal(3, data.Length);
+                Assert.All(data, m => Assert.Equal(new[] { C.MESSAGEBODYFORMAT_SMS_DATA, C.MESSAGEMODIFIER_SMS_FLASH | C.MESSAGEMODIFIER_SMS_UDH | (5 << 16) }, new[] { m.BodyFormatID, m.Modifier }));
+                Assert.Equal("48 65 6C", data[0].Body);
+            }
+        }
+
+        private static DataTable Grid(WizardDriver wizard, string strGrid)
+        {
+            return wizard.Ui(() => (DataTable)wizard.Control<DataGridView>(strGrid).DataSource);
+        }
+
+        private static void SelectRows(WizardDriver wizard, params int[] rows)
+        {
+            var dgv = wizard.Control<DataGridView>("RecordsOverview_dgvRecords");
+            wizard.Ui(() => { dgv.ClearSelection(); foreach (int i in rows) dgv.Rows[i].Selected = true; });
+        }
+
+        private static void Send(WizardDriver wizard, int iQuestion, string strHeader)
+        {
+            wizard.Next();
+            Assert.Equal(string.Format(SMSBulkErrors.GetQuestionMessage(iQuestion), 3), wizard.Answer(DialogResult.Yes));
+            Assert.Equal("tabSendSMSMessages", wizard.CurrentPage);
+            WizardDriver.WaitFor(() => wizard.NextEnabled ? "" : null, "the messages created");
+            Assert.Equal(strHeader, wizard.Ui(() => wizard.Control<Label>("SendSMSMessages_lblHeader").Text));
+            // Close ends the program, so nothing waits on its window after the click.
+            wizard.Form.BeginInvoke(new Action(() => wizard.Form.btnNext.PerformClick()));
+            wizard.Ended();
+        }
+
+        public static void SmsFromCsv(WizardDriver wizard)
+        {
+            wizard.Select("Main_cbbxChannels", "3002 - SMPP provider");
+            wizard.Next();
+            wizard.Check("MainDatasource_rbCsv", true);
+            wizard.Next();
+
+            // W2: an emptied delimiter, then the file; then the preview and its options.
+            Assert.Equal("tabCSV", wizard.CurrentPage);
+            wizard.SetText("CSV_cbbxDelimiters", "");
+            wizard.Click("CSV_btnBrowse");
+            wizard.ChooseFile(Csv);
+            Assert.Equal(SMSBulkErrors.GetErrorMessage(50023, string.Empty), wizard.Answer(DialogResult.OK));
+            Assert.False(wizard.NextEnabled);
+            wizard.Select("CSV_cbbxDelimiters", ";");
+            wizard.Select("CSV_cbbxDelimiters", ",");
+            Assert.Equal(new[] { "Ann", "Bob", "Bob", "Cees", "Dirk" }, Grid(wizard, "CSV_dgvPreview").Rows.Cast<DataRow>().Select(r => r["Name"].ToString()));
+            wizard.Check("CSV_cbxFirstRowHeader", false);
+            Assert.Equal("Name", Grid(wizard, "CSV_dgvPreview").Rows[0][0]);
+            wizard.Check("CSV_cbxFirstRowHeader", true);
+            wizard.Check("CSV_cbxRemoveDuplicateRecords", true);
+            Assert.Equal(new[] { "Ann", "Bob", "Cees", "Dirk", "Eva" }, Grid(wizard, "CSV_dgvPreview").Rows.Cast<DataRow>().Select(r => r["Name"].ToString()));
+            wizard.Next();
+
+            // W3: every row loaded; none selected is refused, then Bob and Dirk are left out.
+            Assert.Equal("tabRecordsOverview", wizard.CurrentPage);
+            Assert.Equal(5, wizard.Ui(() => wizard.Form.m_dtRecords.Rows.Count));
+            SelectRows(wizard, 0, 1, 2, 3, 4);
+            wizard.Click("RecordsOverview_btnUnselect");
+            wizard.Next();
+            Assert.Equal(SMSBulkErrors.GetErrorMessage(50026, string.Empty), wizard.Answer(DialogResult.OK));
+            Assert.Equal("tabRecordsOverview", wizard.CurrentPage);
+            wizard.Click("RecordsOverview_btnSelect");
+            SelectRows(wizard, 1, 3);
+            wizard.Click("RecordsOverview_btnUnselect");
+            wizard.Next();
+
+            // W4: data must be hex; a Unicode character asks first; then the message settings.
+            Assert.Equal("tabFormatSMSMessage", wizard.CurrentPage);
+            wizard.Select("FormatSMS_cbbxToField", "Phone");
+            wizard.Select("FormatSMS_cbbxFormat", "Data");
+            wizard.SetText("FormatSMS_txtMessageFormat", "Hi %Name% \u2713 %Note%");
+            wizard.Next();
+            Assert.Equal(SMSBulkErrors.GetErrorMessage(50032, string.Empty), wizard.Answer(DialogResult.OK));
+            wizard.Select("FormatSMS_cbbxFormat", "Text");
+            wizard.Next();
+            Assert.Equal(SMSBulkErrors.GetErrorMessage(50024, string.Empty), wizard.Answer(DialogResult.No));
+            Assert.Equal("tabFormatSMSMessage", wizard.CurrentPage);
+            wizard.Select("FormatSMS_cbbxCharacterSet", "Unicode");
+            wizard.Select("FormatSMS_cbbxPriority", "High");
+            wizard.Check("FormatSMS_cbFlash", true);
+            wizard.SetText("FormatSMS_txtValidity", "5");
+            wizard.Next();
+            wizard.NoMessageBox();
+
+            // W5: the preview lists each message; the too-long filter only Cees's.
+            Assert.Equal("tabSMSMessagesOverview", wizard.CurrentPage);
+            var lsbMessages = wizard.Control<ListBox>("SMSMessagesOverview_lsbMessages");
+            Assert.Equal(3, wizard.Ui(() => lsbMessages.Items.Count));
+            wizard.Select("SMSMessagesOverview_cbbxMessagesToLong", wizard.Ui(() => wizard.Control<ComboBox>("SMSMessagesOverview_cbbxMessagesToLong").Items[1].ToString()));
+            Assert.Equal(new[] { "+31633333333" }, wizard.Ui(() => lsbMessages.Items.Cast<SMSMessage>().Select(m => m.PhoneNumber).ToArray()));
+
+            // W8
+            Send(wizard, 50100, "3 SMS Message(s) were successfully created.");
+        }
+
+        public static void SmsSettingsRestored(WizardDriver wizard)
+        {
+            Assert.Equal("3002 - SMPP provider", wizard.Ui(() => wizard.Control<ComboBox>("Main_cbbxChannels").Text));
+            wizard.Next();
+            Assert.True(wizard.Ui(() => wizard.Control<RadioButton>("MainDatasource_rbCsv").Checked));
+            wizard.Next();
+            Assert.Equal(new[] { Csv, ",", "True" }, wizard.Ui(() => new[] { wizard.Control<TextBox>("CSV_txtCSVFile").Text, wizard.Control<ComboBox>("CSV_cbbxDelimiters").Text, wizard.Control<CheckBox>("CSV_cbxRemoveDuplicateRecords").Checked.ToString() }));
+            wizard.Next();
+            SelectRows(wizard, 1, 3);
+            wizard.Click("RecordsOverview_btnUnselect");
+            wizard.Next();
+            Assert.Equal(new[] { "Phone", "Text", "Unicode", "High", "True", "Hi %Name% \u2713 %Note%" }, wizard.Ui(() => new[] { "FormatSMS_cbbxToField", "FormatSMS_cbbxFormat", "FormatSMS_cbbxCharacterSet", "FormatSMS_cbbxPriority", "FormatSMS_cbFlash", "FormatSMS_txtMessageFormat" }
+                .Select(n => wizard.Control<Control>(n) is CheckBox ? wizard.Control<CheckBox>(n).Checked.ToString() : wizard.Control<Control>(n).Text).ToArray()));
+            wizard.Select("FormatSMS_cbbxFormat", "Data");
+            wizard.Check("FormatSMS_cbUDH", true);
+            wizard.SetText("FormatSMS_txtValidity", "5");
+            wizard.SetText("FormatSMS_txtMessageFormat", "48 65 6C");
+            wizard.Next();
+            Send(wizard, 50100, "3 SMS Message(s) were successfully created.");
+        }
+
+        // W6-W8 for e-mail ///////////////////////////////////////////////////
+
+        [Fact]
+        public void CsvRecipientsBecomeOneEmailPerCheckedRowWithCcAndBcc()
+        {
+            using (var store = NewStore())
+            {
+                WizardHost.Run(store, NewHome(), nameof(EmailFromCsv));
+
+                XMessage[] messages = store.Messages();
+                Assert.Equal(new[] { "ann@example.org", "cees@example.org", "dirk@example.org" }, messages.Select(m => m.ToAddress));
+                Assert.Equal(new[] { "Hello Ann", "Dear Ann, hi" }, new[] { messages[0].Subject, messages[0].Body });
+                Assert.All(messages, m =>
+                {
+                    Assert.Equal(new[] { "boss@example.org", "archive@example.org" }, new[] { m.CcAddress, m.BccAddress });
+                    Assert.Equal(new[] { C.MESSAGETYPE_EMAIL, C.MESSAGEDIRECTION_OUT, 1001, C.MESSAGEBODYFORMAT_EMAIL_HTML, C.MESSAGEPRIORITY_LOW },
+                                 new[] { m.TypeID, m.DirectionID, m.ChannelID, m.BodyFormatID, m.Priority });
+                });
+            }
+        }
+
+        public static void EmailFromCsv(WizardDriver wizard)
+        {
+            wizard.Check("Main_rbEmail", true);
+            Assert.Equal(new[] { "1001 - Office mail server" }, wizard.Ui(() => wizard.Control<ComboBox>("Main_cbbxChannels").Items.Cast<string>().ToArray()));
+            wizard.Next();
+            wizard.Check("MainDatasource_rbCsv", true);
+            wizard.Next();
+            wizard.Click("CSV_btnBrowse");
+            wizard.ChooseFile(Csv);
+            wizard.NoMessageBox();
+            wizard.Next();
+
+            // The two Bobs are unchecked on the records page; Eva has no address.
+            SelectRows(wizard, 1, 2);
+            wizard.Click("RecordsOverview_btnUnselect");
+            wizard.Next();
+
+            Assert.Equal("tabFormatEmailMessage", wizard.CurrentPage);
+            wizard.Select("FormatEmail_cbbxTo", "Email");
+            wizard.SetText("FormatEmail_txtSubject", "Hello %Name%");
+            wizard.SetText("FormatEmail_txtEmailMessage", "Dear %Name%, %Note%");
+            wizard.SetText("FormatEmail_txtCc", "boss@example.org");
+            wizard.SetText("FormatEmail_txtBcc", "archive@example.org");
+            wizard.Select("FormatEmail_cbbxFormat", "HTML");
+            wizard.Select("FormatEmail_cbbxPriority", "Low");
+            wizard.Next();
+
+            Assert.Equal("tabEmailMessagesOverview", wizard.CurrentPage);
+            Assert.Equal(3, wizard.Ui(() => wizard.Control<ListBox>("EMailMessagesOverview_lsbEmails").Items.Count));
+            Send(wizard, 50101, "3 E-Mail Message(s) were successfully created.");
         }
     }
 }
