@@ -119,9 +119,9 @@ namespace WelmeTro.Tests
         {
             wizard.Next();
             Assert.Equal(string.Format(SMSBulkErrors.GetQuestionMessage(iQuestion), 3), wizard.Answer(DialogResult.Yes));
-            Assert.Equal("tabSendSMSMessages", wizard.CurrentPage);
-            WizardDriver.WaitFor(() => wizard.NextEnabled ? "" : null, "the messages created");
-            Assert.Equal(strHeader, wizard.Ui(() => wizard.Control<Label>("SendSMSMessages_lblHeader").Text));
+            WizardDriver.WaitFor(() => wizard.CurrentPage == "tabSendSMSMessages" ? "" : null, "the sending page");
+            WizardDriver.WaitFor(() => wizard.Ui(() => wizard.Control<Label>("SendSMSMessages_lblHeader").Text) == strHeader ? "" : null, strHeader);
+            Assert.True(wizard.NextEnabled);
             // Close ends the program, so nothing waits on its window after the click.
             wizard.Form.BeginInvoke(new Action(() => wizard.Form.btnNext.PerformClick()));
             wizard.Ended();
