@@ -62,6 +62,7 @@ namespace WelmeTro.Tests
     {
         public frmMain Form;
         private Thread m_thread;
+        private int m_iIdleDepth;
 
         public static WizardDriver Start()
         {
@@ -73,6 +74,7 @@ namespace WelmeTro.Tests
             // Shown follows Load, whose first page must be ready before the scenario looks at it.
             FieldInfo shown = typeof(Form).GetField("shown_raised", BindingFlags.NonPublic | BindingFlags.Instance);
             WaitFor(() => wizard.Form.IsHandleCreated && wizard.Ui(() => (bool)shown.GetValue(wizard.Form)) ? "" : null, "the window shown");
+            wizard.m_iIdleDepth = wizard.Ui(() => new StackTrace().FrameCount);
             return wizard;
         }
 
@@ -142,12 +144,13 @@ namespace WelmeTro.Tests
             Settle();
         }
 
+        /// <summary>
+        /// Waits until the window's thread is back in its own message loop (a call from the test runs
+        /// there no deeper than when the window was shown), or waits in a message box.
+        /// </summary>
         private void Settle()
         {
-            FieldInfo changing = typeof(frmMain).GetField("m_bChangingPage", BindingFlags.NonPublic | BindingFlags.Instance);
-            Ui(() => { });
-            WaitFor(() => !(bool)changing.GetValue(Form) || Application.OpenForms.Cast<Form>().Any(f => f.GetType().Name == "MessageBoxForm") ? "" : null, "the page turned");
-            Ui(() => { });
+            WaitFor(() => Ui(() => new StackTrace().FrameCount) <= m_iIdleDepth || Application.OpenForms.Cast<Form>().Any(f => f.GetType().Name == "MessageBoxForm") ? "" : null, "the window idle");
         }
 
         public void Click(string strButton)
