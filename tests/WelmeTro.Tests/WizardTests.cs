@@ -109,10 +109,12 @@ namespace WelmeTro.Tests
             return wizard.Ui(() => (DataTable)wizard.Control<DataGridView>(strGrid).DataSource);
         }
 
-        private static void SelectRows(WizardDriver wizard, params int[] rows)
+        /// <summary>Highlights these rows of the records page and clicks Unselect.</summary>
+        private static void UnselectRows(WizardDriver wizard, params int[] rows)
         {
             var dgv = wizard.Control<DataGridView>("RecordsOverview_dgvRecords");
             wizard.Ui(() => { dgv.ClearSelection(); foreach (int i in rows) dgv.Rows[i].Selected = true; });
+            wizard.Click("RecordsOverview_btnUnselect");
         }
 
         private static void Send(WizardDriver wizard, int iQuestion, string strHeader)
@@ -154,14 +156,12 @@ namespace WelmeTro.Tests
             // W3: every row loaded; none selected is refused, then Bob and Dirk are left out.
             Assert.Equal("tabRecordsOverview", wizard.CurrentPage);
             Assert.Equal(5, wizard.Ui(() => wizard.Form.m_dtRecords.Rows.Count));
-            SelectRows(wizard, 0, 1, 2, 3, 4);
-            wizard.Click("RecordsOverview_btnUnselect");
+            UnselectRows(wizard, 0, 1, 2, 3, 4);
             wizard.Next();
             Assert.Equal(SMSBulkErrors.GetErrorMessage(50026, string.Empty), wizard.Answer(DialogResult.OK));
             Assert.Equal("tabRecordsOverview", wizard.CurrentPage);
             wizard.Click("RecordsOverview_btnSelect");
-            SelectRows(wizard, 1, 3);
-            wizard.Click("RecordsOverview_btnUnselect");
+            UnselectRows(wizard, 1, 3);
             wizard.Next();
 
             // W4: data must be hex; a Unicode character asks first; then the message settings.
@@ -201,8 +201,7 @@ namespace WelmeTro.Tests
             wizard.Next();
             Assert.Equal(new[] { Csv, ",", "True" }, wizard.Ui(() => new[] { wizard.Control<TextBox>("CSV_txtCSVFile").Text, wizard.Control<ComboBox>("CSV_cbbxDelimiters").Text, wizard.Control<CheckBox>("CSV_cbxRemoveDuplicateRecords").Checked.ToString() }));
             wizard.Next();
-            SelectRows(wizard, 1, 3);
-            wizard.Click("RecordsOverview_btnUnselect");
+            UnselectRows(wizard, 1, 3);
             wizard.Next();
             Assert.Equal(new[] { "Phone", "Text", "Unicode", "High", "True", "Hi %Name% \u2713 %Note%" }, wizard.Ui(() => new[] { "FormatSMS_cbbxToField", "FormatSMS_cbbxFormat", "FormatSMS_cbbxCharacterSet", "FormatSMS_cbbxPriority", "FormatSMS_cbFlash", "FormatSMS_txtMessageFormat" }
                 .Select(n => wizard.Control<Control>(n) is CheckBox ? wizard.Control<CheckBox>(n).Checked.ToString() : wizard.Control<Control>(n).Text).ToArray()));
@@ -248,8 +247,7 @@ namespace WelmeTro.Tests
             wizard.Next();
 
             // The two Bobs are unchecked on the records page; Eva has no address.
-            SelectRows(wizard, 1, 2);
-            wizard.Click("RecordsOverview_btnUnselect");
+            UnselectRows(wizard, 1, 2);
             wizard.Next();
 
             Assert.Equal("tabFormatEmailMessage", wizard.CurrentPage);
