@@ -28,7 +28,7 @@ namespace WelmeTro.Tests
         {
             get
             {
-                string strDir = AppDomain.CurrentDomain.BaseDirectory;
+                string strDir = Path.GetDirectoryName(typeof(TestStore).Assembly.Location);
                 while (!File.Exists(Path.Combine(strDir, "WelmeTro.slnx")))
                     strDir = Path.GetDirectoryName(strDir);
                 return strDir;

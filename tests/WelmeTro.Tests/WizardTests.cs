@@ -5,6 +5,7 @@ using System.Linq;
 using System.Windows.Forms;
 using AXMMCFGLib;
 using WelmeTro.Core;
+using WelmeTro.Forms;
 using Xunit;
 
 namespace WelmeTro.Tests
@@ -124,6 +125,8 @@ namespace WelmeTro.Tests
             WizardDriver.WaitFor(() => wizard.CurrentPage == "tabSendSMSMessages" ? "" : null, "the sending page");
             WizardDriver.WaitFor(() => wizard.Ui(() => wizard.Control<Label>("SendSMSMessages_lblHeader").Text) == strHeader ? "" : null, strHeader);
             Assert.True(wizard.NextEnabled);
+            // The sending thread sets the page's result (-101) after its last label update.
+            WizardDriver.WaitFor(() => wizard.Ui(() => WizardTabs.GetTabClass("tabSendSMSMessages").Validate()) == SMSBulkErrors.SMSBulk_EXIT_APPLICATION ? "" : null, "the sending ended");
             // Close ends the program, so nothing waits on its window after the click.
             wizard.Form.BeginInvoke(new Action(() => wizard.Form.btnNext.PerformClick()));
             wizard.Ended();
