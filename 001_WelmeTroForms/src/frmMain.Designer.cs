@@ -320,7 +320,7 @@ namespace WelmeTro.Forms
             // MainDatasource_rbDatabase
             this.MainDatasource_rbDatabase.Location = new Point(40, 55);
             this.MainDatasource_rbDatabase.Name = "MainDatasource_rbDatabase";
-            this.MainDatasource_rbDatabase.Size = new Size(560, 24);
+            this.MainDatasource_rbDatabase.Size = new Size(590, 24);
             this.MainDatasource_rbDatabase.Text = "Database (MS SQL Server, MySQL, MS Access or an OLE DB connection string)";
             // MainDatasource_rbExcel
             this.MainDatasource_rbExcel.Location = new Point(40, 85);

@@ -164,9 +164,9 @@ namespace WelmeTro.Tests
                 Assert.Contains("<option value=\"1001\">Office mail server</option>", strPage);
                 Assert.DoesNotContain("Office mailbox", strPage);
 
-                HttpResponseMessage response = host.Post("messages/email.aspx", strPage, "ddlDirection", "2", "ddlChannel", "1001", "ddlFormat", "3",
+                HttpResponseMessage response = host.Post("messages/email.aspx", strPage, "ddlDirection", "2", "ddlChannel", "1001", "ddlFormat", "4",
                     "txtFrom", "info@example.org", "txtTo", "ann@example.org", "txtCc", "cc@example.org", "txtBcc", "bcc@example.org",
-                    "txtSubject", "News", "txtBody", "Hello Ann", "txtSchedule", "2030-01-02", "txtQuantity", "3", "btnSend", "Send");
+                    "txtSubject", "News", "txtBody", "<p>Hello <b>Ann</b></p>", "txtSchedule", "2030-01-02", "txtQuantity", "3", "btnSend", "Send");
                 Assert.Contains("<h1>Messages</h1>", Body(response));
                 strPage = Body(host.Post("messages/email.aspx", host.Get("messages/email.aspx"), "__EVENTTARGET", "ddlDirection", "ddlDirection", "1"));
                 host.Post("messages/email.aspx", strPage, "ddlDirection", "1", "ddlChannel", "2001", "ddlFormat", "3",
@@ -174,7 +174,7 @@ namespace WelmeTro.Tests
 
                 var sent = store.Messages("direction=2");
                 Assert.Equal(3, sent.Length);
-                Assert.All(sent, m => Assert.Equal(new object[] { c.MESSAGETYPE_EMAIL, c.MESSAGESTATUS_PENDING, 1001, 3, "info@example.org", "ann@example.org", "cc@example.org", "bcc@example.org", "News", "Hello Ann", "2030-01-02" },
+                Assert.All(sent, m => Assert.Equal(new object[] { c.MESSAGETYPE_EMAIL, c.MESSAGESTATUS_PENDING, 1001, c.MESSAGEBODYFORMAT_EMAIL_HTML, "info@example.org", "ann@example.org", "cc@example.org", "bcc@example.org", "News", "<p>Hello <b>Ann</b></p>", "2030-01-02" },
                                                    new object[] { m.TypeID, m.StatusID, m.ChannelID, m.BodyFormatID, m.FromAddress, m.ToAddress, m.CcAddress, m.BccAddress, m.Subject, m.Body, m.ScheduledTime }));
                 var received = store.Messages("direction=1").Single();
                 Assert.Equal(new object[] { c.MESSAGETYPE_EMAIL, 2001, "bob@example.org", "info@example.org", "Question", "When?" },

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="email.aspx.cs" Inherits="SMSMessagingServer.messages.email" %>
+<%@ Page Language="C#" AutoEventWireup="true" ValidateRequest="false" CodeBehind="email.aspx.cs" Inherits="SMSMessagingServer.messages.email" %>
 
 <!DOCTYPE html>
 <html>
