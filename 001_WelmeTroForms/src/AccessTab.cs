@@ -228,6 +228,7 @@ namespace WelmeTro.Forms
                     {
                         dlgPassword dlgPassword = new dlgPassword();
                         dlgPassword.ShowDialog();
+                        dlgPassword.Dispose();
 
                         // A null Tag means the dialog was dismissed. That counts as a quiet
                         // cancel: it returns 0 and clears the file name.
@@ -297,12 +298,12 @@ namespace WelmeTro.Forms
         /// </summary>
         private void SaveRegSettings()
         {
-            this.m_Form.m_strDatasourceHash = MD5Hasher.CreateMD5Hash(this.txtDatabase + this.cmbTable.Text);
+            this.m_Form.m_strDatasourceHash = MD5Hasher.CreateMD5Hash(this.txtDatabase.Text + this.cmbTable.Text);
 
             RegistryEditer.SetKeyFolder(RegistryKeys.Access.AccessTab);
 
             RegistryEditer.Write(RegistryKeys.Access.DatabaseFile, this.txtDatabase.Text);
-            RegistryEditer.Write(RegistryKeys.Access.Password, this.m_objAccess.m_strPassword);
+            RegistryEditer.WriteProtected(RegistryKeys.Access.Password, this.m_objAccess.m_strPassword);
             RegistryEditer.Write(RegistryKeys.Access.Table, this.cmbTable.Text);
         }
         private void ReadRegSettings()
@@ -317,7 +318,7 @@ namespace WelmeTro.Forms
             RegistryEditer.Read(RegistryKeys.Access.DatabaseFile, ref strValue);
             this.txtDatabase.Text = strValue;
 
-            RegistryEditer.Read(RegistryKeys.Access.Password, ref strValue);
+            RegistryEditer.ReadProtected(RegistryKeys.Access.Password, ref strValue);
 
             // A stored password is handed to the connection first, so that Connect can skip the
             // prompt.
@@ -336,9 +337,8 @@ namespace WelmeTro.Forms
             {
                 RegistryEditer.Read(RegistryKeys.Access.Table, ref strValue);
 
-                // FindString matches by prefix. A table that no longer exists leaves the
-                // placeholder selected.
-                int iIndex = cmbTable.FindString(strValue);
+                // An exact match. A table that no longer exists leaves the placeholder selected.
+                int iIndex = cmbTable.FindStringExact(strValue);
 
                 if (iIndex != -1)
                     this.cmbTable.SelectedIndex = iIndex;

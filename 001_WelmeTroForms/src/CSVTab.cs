@@ -199,6 +199,7 @@ namespace WelmeTro.Forms
 
             if (nRetVal != 0)
             {
+                dgvPreview.DataSource = null;
                 MessageBox.Show(SMSBulkErrors.GetErrorMessage(nRetVal, strExceptionMessage), m_Form.Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
             Logger.WriteLine(string.Format("<< CSVTab::cbxFirstRowHeader_CheckedChanged, result:{0}", (int)nRetVal));
@@ -226,6 +227,7 @@ namespace WelmeTro.Forms
 
             if (nRetVal != 0)
             {
+                dgvPreview.DataSource = null;
                 MessageBox.Show(SMSBulkErrors.GetErrorMessage(nRetVal, strExceptionMessage), m_Form.Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
             Logger.WriteLine(string.Format("<< CSVTab::cbxRemoveDuplicateRecords_CheckedChanged, result:{0}", (int)nRetVal));
@@ -242,8 +244,8 @@ namespace WelmeTro.Forms
             int nRetVal = -1;
             string strExceptionMessage = string.Empty;
 
-            // The qualifier may be empty here; an empty qualifier enables Next but skips the
-            // preview until one character is entered.
+            // The qualifier may be empty here; an empty qualifier skips the preview and keeps
+            // Next disabled until one character is entered.
             if ((txtCSVFile.Text == string.Empty) || (cbbxDelimiters.Text == string.Empty))
             {
                 nRetVal = 0;
@@ -270,6 +272,8 @@ namespace WelmeTro.Forms
                 else
                 {
                     nRetVal = 0;
+                    m_Form.btnNext.Enabled = false;
+                    m_bEnableNext = false;
                 }
             }
 
@@ -374,6 +378,7 @@ namespace WelmeTro.Forms
                 MessageBox.Show(SMSBulkErrors.GetErrorMessage(nRetVal, strExceptionMessage), m_Form.Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
 
+            dlg.Dispose();
             Logger.WriteLine(string.Format("<< CSVTab::btnBrowse_Click, result:{0}", (int)nRetVal));
         } // end function
 

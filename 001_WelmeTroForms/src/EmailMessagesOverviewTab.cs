@@ -182,8 +182,9 @@ namespace WelmeTro.Forms
             lsbEmails.DisplayMember = "Email";
             lsbEmails.DataSource = m_Form.LsEMailMessages;
             // Selecting index 0 raises SelectedIndexChanged, which fills subject and body. An
-            // empty message list makes this assignment throw ArgumentOutOfRangeException.
-            lsbEmails.SelectedIndex = 0;
+            // empty message list has no index 0 to select.
+            if (lsbEmails.Items.Count > 0)
+                lsbEmails.SelectedIndex = 0;
 
             Cursor.Current = Cursors.Default;
 

@@ -258,8 +258,8 @@ namespace WelmeTro.Forms
                             
                             if ((iResult = m_objExcel.GetTop5RecordsFromExcel(ref dt, ref strErrorArgument, cbbxSheets.Text)) != 0)
                             {
-                                // After a failed preview load the connection is left open.
-                                bCloseConnection = false;
+                                // After a failed preview load the connection is closed too.
+                                bCloseConnection = true;
                             }
                             else
                             {
@@ -426,9 +426,9 @@ namespace WelmeTro.Forms
             WelmeTro.Core.RegistryEditer.Read(WelmeTro.Core.RegistryKeys.Excel.Sheet, ref strValue);
             if (strValue != string.Empty)
             {
-                // FindString does a prefix match. A saved name that no longer exists leaves the
-                // first sheet selected.
-                int iIndex = cbbxSheets.FindString(strValue);
+                // An exact match. A saved name that no longer exists leaves the first sheet
+                // selected.
+                int iIndex = cbbxSheets.FindStringExact(strValue);
                 if (iIndex != -1)
                     cbbxSheets.SelectedIndex = iIndex;
             }

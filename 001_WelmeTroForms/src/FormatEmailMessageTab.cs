@@ -389,9 +389,8 @@ namespace WelmeTro.Forms
             RegistryEditer.Read(RegistryKeys.FormatEmail.Recipient, ref strValue);
             if (strValue != string.Empty)
             {
-                // FindString matches by prefix and ignores case, so a saved name can select a
-                // longer column name that starts with it.
-                int iIndex = cbbxTo.FindString(strValue);
+                // Exact, so a saved name does not select a longer column name that starts with it.
+                int iIndex = cbbxTo.FindStringExact(strValue);
                 if (iIndex != -1)
                 {
                     cbbxTo.SelectedIndex = iIndex;

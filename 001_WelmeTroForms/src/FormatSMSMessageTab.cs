@@ -233,8 +233,8 @@ namespace WelmeTro.Forms
           LsCreatedMessages.Add(new SMSMessage(sToField, sText));
         }
 
-        // With no messages the flag stays set, so the next call rebuilds again. The 50029 code is
-        // overwritten by 0 before return.
+        // With no messages the flag stays set, so the next call rebuilds again, and 50029 is
+        // returned.
         if (LsCreatedMessages.Count == 0)
         {
           iReturn = 50029;
@@ -281,9 +281,12 @@ namespace WelmeTro.Forms
       else
         MessageModifier = 0;
 
-      // Int32.Parse throws on non-numeric or out-of-range text; only the empty string maps to 0.
+      // Non-numeric or out-of-range text is refused with 50027; only the empty string maps to 0.
       if (txtValidity.Text != "")
-        iValidity = Int32.Parse(txtValidity.Text);
+      {
+        if (!Int32.TryParse(txtValidity.Text, out iValidity))
+          return SMSBulkErrors.SMSbulk_FILL_IN_ALL_REQUIRED_FIELDS;
+      }
       else
         iValidity = 0;
 
@@ -296,8 +299,9 @@ namespace WelmeTro.Forms
 
       Logger.WriteLine(string.Format("<< FormatSMSMessageTab::Validate, result:{0}", iReturn));
       SaveRegSettings();
-      // Every path that gets this far returns 0, whatever iReturn held before.
-      iReturn = 0;
+      // Every other path that gets this far returns 0, whatever iReturn held before.
+      if (iReturn != 50029)
+        iReturn = 0;
 
       return iReturn;
     }
@@ -454,8 +458,8 @@ namespace WelmeTro.Forms
       if (sValue != string.Empty)
       {
         int iFound = -1;
-        // FindString matches by prefix, so the first item starting with the stored text is picked.
-        iFound = cbbxToField.FindString(sValue);
+        // Exact, so a stored name does not pick a longer column name that starts with it.
+        iFound = cbbxToField.FindStringExact(sValue);
         if (iFound != -1)
           cbbxToField.SelectedIndex = iFound;
       }

@@ -107,6 +107,9 @@ namespace WelmeTro.Forms
 
         private void CheckTextBoxes()
         {
+            // Edited values must be connected again before Next uses them.
+            m_Form.btnNext.Enabled = false;
+            m_bEnableNext = false;
             // Any non-empty text counts, including whitespace only.
             if (txtConnectionstring.Text != String.Empty &&
                 txtTable.Text != String.Empty)

@@ -43,6 +43,9 @@ namespace WelmeTro.Forms
             // The handler is attached once here rather than in Initialize, so revisiting the tab
             // does not make one click connect several times.
             btnConnect.Click += new EventHandler(btnConnect_Click);
+            txtServer.TextChanged += new EventHandler(txtConnection_TextChanged);
+            txtUser.TextChanged += new EventHandler(txtConnection_TextChanged);
+            txtPassword.TextChanged += new EventHandler(txtConnection_TextChanged);
 
             Core.Logger.WriteLine("<< LDAPTab, result:0");
         }
@@ -221,6 +224,15 @@ namespace WelmeTro.Forms
         }
 
         /// <summary>
+        /// Edited connection values must be connected again before Next uses them.
+        /// </summary>
+        private void txtConnection_TextChanged(object sender, EventArgs e)
+        {
+            m_Form.btnNext.Enabled = false;
+            m_bEnableNext = false;
+        }
+
+        /// <summary>
         /// Save ldap settings to registry.
         /// </summary>
         private void SaveRegSettings()
@@ -232,7 +244,7 @@ namespace WelmeTro.Forms
             WelmeTro.Core.RegistryEditer.SetKeyFolder(Core.RegistryKeys.LDAP.LDAPTab);
             WelmeTro.Core.RegistryEditer.Write(Core.RegistryKeys.LDAP.Host, txtServer.Text);
             WelmeTro.Core.RegistryEditer.Write(Core.RegistryKeys.LDAP.Login, txtUser.Text);
-            WelmeTro.Core.RegistryEditer.Write(Core.RegistryKeys.LDAP.Password, txtPassword.Text);
+            WelmeTro.Core.RegistryEditer.WriteProtected(Core.RegistryKeys.LDAP.Password, txtPassword.Text);
         }
 
         /// <summary>
@@ -246,7 +258,7 @@ namespace WelmeTro.Forms
             WelmeTro.Core.RegistryEditer.Read(Core.RegistryKeys.LDAP.Login, ref strValue);
             txtUser.Text = strValue;
 
-            WelmeTro.Core.RegistryEditer.Read(Core.RegistryKeys.LDAP.Password, ref strValue);
+            WelmeTro.Core.RegistryEditer.ReadProtected(Core.RegistryKeys.LDAP.Password, ref strValue);
             txtPassword.Text = strValue;
 
             WelmeTro.Core.RegistryEditer.Read(Core.RegistryKeys.LDAP.Host, ref strValue);

@@ -359,9 +359,8 @@ namespace WelmeTro.Forms
         /// </summary>
         private void SaveRegSettings()
         {
-            // The hash input uses the TextBox object txtServer itself, not its Text, concatenated
-            // with the database and table names.
-            m_Form.m_strDatasourceHash = WelmeTro.Core.MD5Hasher.CreateMD5Hash(txtServer + cmbDatabase.Text + cmbTable.Text);
+            // The hash input is the server name concatenated with the database and table names.
+            m_Form.m_strDatasourceHash = WelmeTro.Core.MD5Hasher.CreateMD5Hash(txtServer.Text + cmbDatabase.Text + cmbTable.Text);
 
             WelmeTro.Core.RegistryEditer.SetKeyFolder(WelmeTro.Core.RegistryKeys.MSSQL.MSSQLTab);
 
@@ -384,7 +383,7 @@ namespace WelmeTro.Forms
                 WelmeTro.Core.RegistryEditer.Write(WelmeTro.Core.RegistryKeys.MSSQL.Login,
                     txtUser.Text);
 
-                WelmeTro.Core.RegistryEditer.Write(WelmeTro.Core.RegistryKeys.MSSQL.Password,
+                WelmeTro.Core.RegistryEditer.WriteProtected(WelmeTro.Core.RegistryKeys.MSSQL.Password,
                     txtPassword.Text);
             }
 
@@ -428,7 +427,7 @@ namespace WelmeTro.Forms
                     txtUser.Text = strValue;
                 }
 
-                WelmeTro.Core.RegistryEditer.Read(WelmeTro.Core.RegistryKeys.MSSQL.Password, ref strValue);
+                WelmeTro.Core.RegistryEditer.ReadProtected(WelmeTro.Core.RegistryKeys.MSSQL.Password, ref strValue);
                 txtPassword.Text = strValue;
 
             }
@@ -445,9 +444,8 @@ namespace WelmeTro.Forms
             if (cmbDatabase.Visible)
             {
                 WelmeTro.Core.RegistryEditer.Read(WelmeTro.Core.RegistryKeys.MSSQL.Database, ref strValue);
-                // FindString does a prefix match, so a saved name can select the first entry that
-                // begins with it.
-                iIndex = cmbDatabase.FindString(strValue);
+                // Exact matches, so a saved name does not select a longer one that begins with it.
+                iIndex = cmbDatabase.FindStringExact(strValue);
                 if (iIndex != -1)
                     cmbDatabase.SelectedIndex = iIndex;
             }
@@ -455,7 +453,7 @@ namespace WelmeTro.Forms
             if (cmbTable.Visible)
             {
                 WelmeTro.Core.RegistryEditer.Read(WelmeTro.Core.RegistryKeys.MSSQL.Table, ref strValue);
-                iIndex = cmbTable.FindString(strValue);
+                iIndex = cmbTable.FindStringExact(strValue);
                 if (iIndex != -1)
                     cmbTable.SelectedIndex = iIndex;
             }

@@ -72,6 +72,9 @@ namespace WelmeTro.Forms
 			// is tried again on the next visit.
 			if(m_bResetData)
 			{
+				// The combo is bound to a channel list after the first load; Items can only be
+				// cleared once that binding is dropped.
+				this.cbbxChannels.DataSource = null;
 				this.cbbxChannels.Items.Clear();
 
 				int iSmsMmsChannelsAvailable = m_Form.m_objChannels.CountChannels(m_Form.m_objConstants.CHANNELTYPE_GSMMODEM, string.Empty);
@@ -211,6 +214,9 @@ namespace WelmeTro.Forms
 		private int FillChannels()
 		{
 			int iRes = -1;
+			// A reload starts from empty lists, so no channel or placeholder is listed twice.
+			this.m_lsEmailChannels.Clear();
+			this.m_lsSMSChannels.Clear();
 			ISmtpChannel objSmtpChannel = (ISmtpChannel)m_Form.m_objChannels.FindFirstSmtp(string.Empty);
 			// 15022 on FindFirst means this type has no channels, so its loop is skipped and the
 			// next type is still enumerated.

@@ -304,7 +304,7 @@ namespace WelmeTro.Forms
             RegistryEditer.Write(RegistryKeys.MySQL.Server, txtServer.Text);
             RegistryEditer.Write(RegistryKeys.MySQL.Port, txtPort.Text);
             RegistryEditer.Write(RegistryKeys.MySQL.User, txtUser.Text);
-            RegistryEditer.Write(RegistryKeys.MySQL.Password, txtPassword.Text);
+            RegistryEditer.WriteProtected(RegistryKeys.MySQL.Password, txtPassword.Text);
             RegistryEditer.Write(RegistryKeys.MySQL.Database, cmbDatabase.Text);
             RegistryEditer.Write(RegistryKeys.MySQL.Table, cmbTable.Text);
         }
@@ -328,7 +328,7 @@ namespace WelmeTro.Forms
             if (strValue != string.Empty)
                 txtUser.Text = strValue;
 
-            RegistryEditer.Read(RegistryKeys.MySQL.Password, ref strValue);
+            RegistryEditer.ReadProtected(RegistryKeys.MySQL.Password, ref strValue);
             txtPassword.Text = strValue;
 
             if (txtServer.Text != string.Empty)

@@ -36,6 +36,7 @@ namespace WelmeTro.Forms
 
             btnSelect.Click += new EventHandler(btnSelect_Click);
             btnUnSelect.Click += new EventHandler(btnUnSelect_Click);
+            dgvRecords.CellValueChanged += new DataGridViewCellEventHandler(dgvRecords_CellValueChanged);
 
             Logger.WriteLine("<< RecordsOverviewTab, result:0");
         }
@@ -253,6 +254,15 @@ namespace WelmeTro.Forms
             }
 
             Logger.WriteLine("<< frmRecordsOverview::btnUnSelect_Click, result:0");
+        }
+
+        /// <summary>
+        /// A Select box ticked or cleared in the grid itself changes the selection like the
+        /// buttons do.
+        /// </summary>
+        private void dgvRecords_CellValueChanged(object sender, DataGridViewCellEventArgs e)
+        {
+            this.m_bRecreateDataTable = true;
         }
 
         private void btnSelect_Click(object sender, EventArgs e)

@@ -87,9 +87,9 @@ namespace WelmeTro.Forms
 			}
             else
             {
-				// PerformClick does nothing while the button is hidden, which it is whenever the
-				// combo is on index 0, so the filtered list is only rebuilt in filter mode.
-				btnRefresh.PerformClick();
+				// Rebuilds the filtered list in either mode, as the refresh button does; the button
+				// itself is hidden on index 0, where a PerformClick would do nothing.
+				this.FillSmsMessagesToLong();
 				if (cbbxMessagesToLong.SelectedIndex != 0)
 				{
 					if (m_lsSmsMessagesToLong.Count != 0)
@@ -215,8 +215,7 @@ namespace WelmeTro.Forms
 			try
 			{
 				// An empty or non-numeric box falls back to 70 for the Unicode character set and
-				// 160 for the channel default; for any other set the text stays as it is and the
-				// conversion on the next line throws again.
+				// 160 for any other.
 				iMaxMessageLength = Convert.ToInt32(this.txtMaxSMSMessageLength.Text);
 			}
 			catch
@@ -225,7 +224,7 @@ namespace WelmeTro.Forms
 				{
 					this.txtMaxSMSMessageLength.Text = 70.ToString();
 				}
-				else if (m_Form.ICharacterSetID == m_Form.m_objConstants.MESSAGECHARSET_CHANNEL_DEFAULT)
+				else
 				{
 					this.txtMaxSMSMessageLength.Text = 160.ToString();
 				}

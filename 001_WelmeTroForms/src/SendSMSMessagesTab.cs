@@ -198,7 +198,8 @@ namespace WelmeTro.Forms
 
             _dbMessage.Open(true);
 
-            if (_dbMessage.LastError == 0)
+            // A store that does not open is an error like a failed Create or Save.
+            if ((iReturnCode = _dbMessage.LastError) == 0)
             {
                 for (iCounter = 0; iCounter < this.progProgress.Maximum; iCounter++)
                 {

@@ -140,11 +140,13 @@ namespace WelmeTro.Forms
 				case Wizard_SMSMessagesOverviewTab:
 					objSMSMessagesOverviewTab.ResetData();
 					break;
+				case Wizard_EmailMessagesOverviewTab:
+					objEmailMessagesOverviewTab.ResetData();
+					break;
 				case Wizard_SendSMSMessagesTab:
 					objSendSMSMessagesTab.ResetData();
 					break;
-				// Names with no case here, such as the e-mail preview page, are ignored and their
-				// pages are never reset through this method.
+				// Names with no case here are ignored.
 				default:
 					break;
 			}

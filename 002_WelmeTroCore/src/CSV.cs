@@ -3,6 +3,8 @@ using System.Data;
 using System.Collections.Generic;
 using LumenWorks.Framework.IO.Csv;
 using System.IO;
+using System.Globalization;
+using System.Text;
 
 namespace WelmeTro.Core
 {
@@ -69,6 +71,8 @@ namespace WelmeTro.Core
         public int ReadCSVfile(ref string strExceptionMessage, ref DataTable dtRecords, bool bRemoveDuplicates, bool bFirstRecordIsHeader)
         {
             Logger.WriteLine(">> CSV::ReadCSVfile");
+            // Clears any message left by an earlier read, as ReadCSVfileTop5 does.
+            m_strExceptionMessage = string.Empty;
             int nResult = -1;
             // The path is resolved against the current working directory, so a relative path
             // depends on where the process was started.
@@ -78,9 +82,9 @@ namespace WelmeTro.Core
 
             dtRecords.Clear();
             dtRecords.Dispose();
-            // The whole file is read into memory before parsing. m_strFormat and m_strTextFormat
+            // The whole file is read into memory, in m_strEncoding, before parsing. m_strFormat and m_strTextFormat
             // must each be exactly one character, or char.Parse throws.
-            var csvReader = new CsvReader(new StringReader(System.IO.File.ReadAllText(strFullPath)),
+            var csvReader = new CsvReader(new StringReader(System.IO.File.ReadAllText(strFullPath, GetEncoding())),
                                           bFirstRecordIsHeader,
                                           char.Parse(m_strFormat),
                                           char.Parse(m_strTextFormat),
@@ -153,7 +157,7 @@ namespace WelmeTro.Core
 
                 DataTable dtAllRecords = new DataTable();
 
-                var csvReader = new CsvReader(new StringReader(System.IO.File.ReadAllText(strFullPath)),
+                var csvReader = new CsvReader(new StringReader(System.IO.File.ReadAllText(strFullPath, GetEncoding())),
                                               bFirstRecordIsHeader,
                                               char.Parse(m_strFormat),
                                               char.Parse(m_strTextFormat),
@@ -170,7 +174,7 @@ namespace WelmeTro.Core
                     DataView view = new DataView(dtAllRecords);
                     List<string> ColumnNames = new List<string>();
 
-                    foreach (DataColumn dcn in dtRecords.Columns)
+                    foreach (DataColumn dcn in dtAllRecords.Columns)
                     {
                         ColumnNames.Add(dcn.ColumnName);
                     }
@@ -252,6 +256,15 @@ namespace WelmeTro.Core
             }
 
             e.Action = ParseErrorAction.AdvanceToNextLine;
+        }
+
+        /// <summary>
+        /// "ANSI" is the current culture's ANSI code page, for example 1252; any other value is an
+        /// encoding name.
+        /// </summary>
+        private Encoding GetEncoding()
+        {
+            return m_strEncoding == "ANSI" ? Encoding.GetEncoding(CultureInfo.CurrentCulture.TextInfo.ANSICodePage) : Encoding.GetEncoding(m_strEncoding);
         }
 
         private string m_strPath;

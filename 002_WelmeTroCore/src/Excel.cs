@@ -30,7 +30,7 @@ namespace WelmeTro.Core
             // construction did not finish.
             nResult = -1;
 
-            string strExtension = Path.GetExtension(strFile);
+            string strExtension = Path.GetExtension(strFile).ToLowerInvariant();
             string strFirstRecordIsHeader = string.Empty;
             bool bValidExtension = true;
             
@@ -38,7 +38,7 @@ namespace WelmeTro.Core
             // columns by itself.
             if (bFirstRecordIsHeader) strFirstRecordIsHeader = "YES"; else strFirstRecordIsHeader = "NO";
 
-            // The extension comparison is case sensitive, so ".XLS" goes to the 50005 branch.
+            // The extension is compared in lower case, so ".XLS" is a workbook too.
             // IMEX=1 in both connection strings makes columns with mixed types be read as text.
             if (strExtension == ".xls")
                 m_objOleDbExcelConnection = new OleDbConnection(string.Format("Provider=Microsoft.Jet.OLEDB.4.0;Data Source={0};Extended Properties='Excel 8.0;HDR={1};IMEX=1'", strFile, strFirstRecordIsHeader));
@@ -197,8 +197,8 @@ namespace WelmeTro.Core
         }
 
         /// <summary>
-        /// The list is not cleared, so columns are added to whatever it already holds. The return
-        /// value is always 0, even when the query fails.
+        /// The list is not cleared, so columns are added to whatever it already holds. A failed
+        /// query returns its error code.
         /// </summary>
         public int GetExcelColumnnames(ref List<string> lsDataColumns, string strSheet, ref string strExceptionMessage)
         {
@@ -219,7 +219,7 @@ namespace WelmeTro.Core
             }
 
             Logger.WriteLine(string.Format("<< Excel::GetExcelColumnnames, result:{0}", nResult));
-            return 0;
+            return nResult;
         }
         #endregion
     }

@@ -48,9 +48,9 @@ namespace WelmeTro.Core
             int nResult = -1;
             dtResult = new DataTable();
 
-            // The table name is placed directly into the SQL text. The adapter opens and closes
-            // the connection itself during Fill.
-            m_objOleDbCommand = new OleDbCommand(string.Format("SELECT * FROM {0}", strTable), m_objOleDbConnection);
+            // The table name is one bracketed identifier, its closing brackets doubled. The adapter
+            // opens and closes the connection itself during Fill.
+            m_objOleDbCommand = new OleDbCommand(string.Format("SELECT * FROM [{0}]", strTable.Replace("]", "]]")), m_objOleDbConnection);
             m_objOleDbAdapter.SelectCommand = m_objOleDbCommand;
 
             try
@@ -72,7 +72,7 @@ namespace WelmeTro.Core
             dtResult = new DataTable();
 
             // TOP 5 syntax only works with providers that accept it.
-            m_objOleDbCommand = new OleDbCommand(string.Format("SELECT TOP 5 * FROM {0}", strTable), m_objOleDbConnection);
+            m_objOleDbCommand = new OleDbCommand(string.Format("SELECT TOP 5 * FROM [{0}]", strTable.Replace("]", "]]")), m_objOleDbConnection);
             m_objOleDbAdapter.SelectCommand = m_objOleDbCommand;
 
             try

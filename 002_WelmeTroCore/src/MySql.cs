@@ -56,6 +56,7 @@ namespace WelmeTro.Core
                     nResult = 0;
                 }
                 catch (Exception ex) { strExceptionMessage = ex.Message; nResult = SMSBulkErrors.SMSbulk_FAILED_RETRIEVE_MYSQL_DATABASE_LIST; }
+                m_objMySqlConnection.Close();
             }
 
             Logger.WriteLine(string.Format("<< MySQL::GetDatabasesSQL, result:{0}", nResult));

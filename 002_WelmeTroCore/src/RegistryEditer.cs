@@ -1,4 +1,7 @@
+using System;
+using System.Security.Cryptography;
 using System.Security.Principal;
+using System.Text;
 using Microsoft.Win32;
 
 namespace WelmeTro.Core
@@ -97,12 +100,40 @@ namespace WelmeTro.Core
             return nResult;
         }
 
+        /// <summary>
+        /// Writes a password encrypted for the current user (Base64 of the DPAPI blob), so the
+        /// registry never holds it as plain text.
+        /// </summary>
+        public static int WriteProtected(object eKeyObj, string strValue)
+        {
+            return Write(eKeyObj, Convert.ToBase64String(ProtectedData.Protect(Encoding.UTF8.GetBytes(strValue), null, DataProtectionScope.CurrentUser)));
+        }
+
+        /// <summary>
+        /// Reads a value written by WriteProtected. A value that does not decrypt, such as a
+        /// missing one, gives an empty string and -1.
+        /// </summary>
+        public static int ReadProtected(object eKeyObj, ref string strValue)
+        {
+            int nResult = Read(eKeyObj, ref strValue);
+            try
+            {
+                strValue = Encoding.UTF8.GetString(ProtectedData.Unprotect(Convert.FromBase64String(strValue), null, DataProtectionScope.CurrentUser));
+            }
+            catch
+            {
+                strValue = string.Empty;
+                nResult = -1;
+            }
+            return nResult;
+        }
+
         public static int CreateFolder()
         {
             int nResult = -1;
             try
             {
-                Registry.CurrentUser.CreateSubKey(string.Format("{0}{1}", m_strRootKey, m_strKeyFolder));
+                Registry.CurrentUser.CreateSubKey(string.Format("{0}{1}", m_strRootKey, m_strKeyFolder)).Close();
                 nResult = 0;
             }
             catch

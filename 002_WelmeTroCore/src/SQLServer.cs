@@ -51,7 +51,6 @@ namespace WelmeTro.Core
             try
             {
                 SqlCommand objCommand = new SqlCommand();
-                // Kept open after it is filled, because nothing here closes it.
                 objCommand.CommandText = "SELECT name FROM master..sysdatabases";
                 objCommand.Connection = m_objSqlConnection;
 
@@ -65,6 +64,7 @@ namespace WelmeTro.Core
                 strExceptionMessage = exc.Message;
                 nResult = BulkWizardReturnValues.DatasourceMSSQLDatabasesRetrieveError.GetHashCode();
             }
+            m_objSqlConnection.Close();
 
             Logger.WriteLine(string.Format("<< SQLServer::GetDatabasesSQL, result:{0}", nResult));
             return nResult;

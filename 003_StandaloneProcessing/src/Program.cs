@@ -17,7 +17,7 @@ namespace Standalone_Processing
             string strSelectionRule = "";
             int nNoRecords = 0;
 
-            Console.WriteLine("BradeNor SMS Messaging Server Version: {0}\nBradeNor SMS Messaging Server Build: {1}\nBradeNor SMS Messaging Server API Module: {2}\n", m_objMessageDB.Module, m_objMessageDB.Build, m_objMessageDB.Module);
+            Console.WriteLine("BradeNor SMS Messaging Server Version: {0}\nBradeNor SMS Messaging Server Build: {1}\nBradeNor SMS Messaging Server API Module: {2}\n", m_objMessageDB.Version, m_objMessageDB.Build, m_objMessageDB.Module);
 
             /*
             The SMS Messaging Server stores all SMS and Email messages in a Message Database. Incoming messages are added to the Message Database with MessageDirectionID = MESSAGEDIRECTION_IN and MessageStatusID = MESSAGESTATUS_PENDING.
@@ -91,7 +91,9 @@ namespace Standalone_Processing
                     // it twice.
                     m_objMessageDB.Save(ref objMessageGeneric);
 
-                    CreateReplyMessage(objMessage);
+                    // A message whose save failed stays pending and gets no reply now.
+                    if (m_objMessageDB.LastError == 0)
+                        CreateReplyMessage(objMessage);
                     // Keep this as the final statement in the loop body, because the loop
                     // condition reads the LastError it leaves behind.
                     objMessage = (AXMMCFGLib.XMessage) m_objMessageDB.FindNextMessage();

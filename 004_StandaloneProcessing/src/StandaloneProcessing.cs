@@ -86,12 +86,13 @@ namespace StandaloneProcessing
                             objMessageIn = (XMessage)objMessage;
                         }
 
-                        // Each reply is queued only after the incoming message has been saved. A
-                        // failed reply save is only printed and does not stop the loop.
-                        CreateReplyMessage(objMessageDB, objConstants, objMessageIn);
-                        // The loop ends on the first non-zero LastError, which covers both running
-                        // out of matches and a real failure. A failed save in the loop body also
-                        // ends the loop here.
+                        // Each reply is queued only after the incoming message has been saved; a
+                        // message whose save failed stays pending and gets no reply now. A failed
+                        // reply save is only printed and does not stop the loop.
+                        if (objMessageDB.LastError == 0)
+                            CreateReplyMessage(objMessageDB, objConstants, objMessageIn);
+                        // The loop ends on the first non-zero LastError of FindNextMessage, which
+                        // covers both running out of matches and a real failure.
                         objMessageIn = (XMessage)objMessageDB.FindNextMessage();
                     }
                 }

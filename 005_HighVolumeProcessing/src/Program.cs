@@ -55,8 +55,9 @@ namespace High_Volume_Processing
                     m_objMessageDB.Save(ref o);
 
 
-                    // Create a new message to reply
-                    CreateReplyMessage(objMessage);
+                    // Create a new message to reply, unless the save failed and the message stays pending
+                    if (m_objMessageDB.LastError == 0)
+                        CreateReplyMessage(objMessage);
 
 
                     objMessage = m_objMessageDB.FindNextMessage() as IXMessage;
@@ -77,6 +78,9 @@ namespace High_Volume_Processing
             // Create a new message
             IXMessage objMessageOut = m_objMessageDB.Create() as IXMessage;
             Console.WriteLine(string.Format("Create, result: {0} ({1})", m_objMessageDB.LastError, m_objMessageDB.GetErrorDescription(m_objMessageDB.LastError)));
+            // A failed Create gives no record to fill; the reply is skipped.
+            if (objMessageOut == null)
+                return;
 
             // Show the new record ID
             Console.WriteLine(string.Format("RecordID: {0}", objMessageOut.ID));
@@ -86,7 +90,7 @@ namespace High_Volume_Processing
             objMessageOut.DirectionID = m_objConstants.MESSAGEDIRECTION_OUT;
             objMessageOut.StatusID = m_objConstants.MESSAGESTATUS_PENDING;
             objMessageOut.TypeID = objMessageIn.TypeID;
-            objMessageOut.Subject = DateTime.Now.ToString("hh:ss");
+            objMessageOut.Subject = DateTime.Now.ToString("hh:mm");
             objMessageOut.ToAddress = objMessageIn.FromAddress;
             objMessageOut.BodyFormatID = objMessageIn.BodyFormatID;
             objMessageOut.Body = "Thanks for your reply";

@@ -72,8 +72,14 @@ namespace WelmeTro.Core.Database
                 return nResult;
             }
 
-            // FindOne returns null when nothing matches, and reading Properties from null throws.
-            // That exception is outside the try block.
+            // FindOne returns null when nothing matches: no user, no columns, so that is an error.
+            if (results == null)
+            {
+                nResult = BulkWizardReturnValues.DatasourceLDAPError.GetHashCode();
+                Logger.WriteLine(string.Format("<< LDAP::TestLDAPConnection result:{0}", nResult));
+                return nResult;
+            }
+
             ResultPropertyCollection fields = results.Properties;
 
             ICollection coll = fields.PropertyNames;

@@ -73,7 +73,13 @@ namespace SMSMessagingServer.messages
             for (int k = 0; k < qty; k++)
             {
                 XMessage message = (XMessage)messageDB.Create();
-                if (messageDB.LastError != 0) throw (new Exception(string.Format("An error occured: {0}: {1}", messageDB.LastError.ToString(), messageDB.GetErrorDescription(messageDB.LastError))));
+                if (messageDB.LastError != 0)
+                {
+                    // The text is taken before Close, which leaves the store closed for the next page.
+                    Exception exCreate = new Exception(string.Format("An error occured: {0}: {1}", messageDB.LastError.ToString(), messageDB.GetErrorDescription(messageDB.LastError)));
+                    messageDB.Close();
+                    throw exCreate;
+                }
 
                 message.Type = constants.MESSAGETYPE_EMAIL;
 
