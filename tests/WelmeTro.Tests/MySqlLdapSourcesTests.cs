@@ -2,6 +2,7 @@ using System.Data;
 using System.Linq;
 using WelmeTro.Core;
 using WelmeTro.Core.Database;
+using MySql.Data.MySqlClient;
 using Xunit;
 
 namespace WelmeTro.Tests
@@ -33,6 +34,30 @@ namespace WelmeTro.Tests
             Assert.Equal(0, mysql.GetRecordsTableSQL(ref strError, Server, "wizard", "wizard", "bulkwizard", "recipients", ref dtRecords, Port));
             Assert.Equal(new[] { "Ann", "Bob", "Cees" }, dtRecords.Rows.Cast<DataRow>().Select(r => r["Name"].ToString()).OrderBy(s => s));
             Assert.Equal("+31611111111", dtRecords.Select("Name = 'Ann'")[0]["Phone"]);
+        }
+
+        /// <summary>The MariaDB server's open connections, counted over one connection of its own.</summary>
+        public static int MariaDbConnections()
+        {
+            using (var connection = new MySqlConnection("Host=127.0.0.1;Port=3306;User=wizard;Password=wizard;Pooling=false"))
+            {
+                connection.Open();
+                return System.Convert.ToInt32(new MySqlCommand("SELECT VARIABLE_VALUE FROM information_schema.GLOBAL_STATUS WHERE VARIABLE_NAME = 'THREADS_CONNECTED'", connection).ExecuteScalar());
+            }
+        }
+
+        [Fact]
+        public void MySqlDatabaseListsShareOneConnection()
+        {
+            var mysql = new MySQL();
+            string strError = string.Empty;
+            int nBefore = MariaDbConnections();
+            for (int i = 0; i < 10; i++)
+            {
+                var dtDatabases = new DataTable();
+                Assert.Equal(0, mysql.GetDatabasesSQL(ref strError, Server, "wizard", "wizard", ref dtDatabases, Port));
+            }
+            Assert.InRange(MariaDbConnections() - nBefore, 0, 1);
         }
 
         [Fact]
@@ -71,6 +96,15 @@ namespace WelmeTro.Tests
             new LDAP(ref strError, Directory, Admin, "wrong", ref nResult);
             Assert.Equal(BulkWizardReturnValues.DatasourceLDAPError.GetHashCode(), nResult);
             Assert.Equal("Invalid Credentials", strError);
+        }
+
+        [Fact]
+        public void LdapWithoutUserEntriesGivesTheDirectoryError()
+        {
+            string strError = string.Empty;
+            int nResult = -1;
+            new LDAP(ref strError, "LDAP://127.0.0.1:3389/ou=groups,dc=example,dc=org", Admin, "wizard", ref nResult);
+            Assert.Equal(BulkWizardReturnValues.DatasourceLDAPError.GetHashCode(), nResult);
         }
     }
 }

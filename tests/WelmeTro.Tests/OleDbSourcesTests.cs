@@ -50,6 +50,22 @@ namespace WelmeTro.Tests
         }
 
         [Fact]
+        public void ExcelExtensionInCapitalsOpensAndAWrongSheetFailsTheColumnList()
+        {
+            string strFile = Path.Combine(Path.GetTempPath(), "oledb-test-" + System.Guid.NewGuid().ToString("N") + ".XLSX");
+            File.Copy(Workbook("recipients.xlsx"), strFile);
+            int nResult = -1;
+            string strError = string.Empty;
+            var objExcel = new Excel(strFile, true, ref nResult, ref strError);
+            Assert.Equal(0, nResult);
+
+            var lsColumns = new List<string>();
+            Assert.Equal(0, objExcel.GetExcelColumnnames(ref lsColumns, "Recipients$", ref strError));
+            Assert.Equal(new[] { "ID", "Name", "Phone", "Email" }, lsColumns);
+            Assert.NotEqual(0, objExcel.GetExcelColumnnames(ref lsColumns, "Nothing$", ref strError));
+        }
+
+        [Fact]
         public void ExcelFileThatIsNoWorkbookFailsToOpen()
         {
             int nResult = -1;
@@ -98,6 +114,12 @@ namespace WelmeTro.Tests
             Assert.Equal(0, objGeneric.GetAllRecords(ref strError, ref dtRecords, "Shippers"));
             Assert.Equal(0, objGeneric.GetAllRecords(ref strError, ref dtRecords, "Shippers"));
             Assert.Equal(new[] { "Speedy Express", "United Package", "Federal Shipping" }, dtRecords.Rows.Cast<DataRow>().Select(r => r["CompanyName"].ToString()));
+
+            // A table name with a space is one name, not SQL text.
+            Assert.Equal(0, objGeneric.GetTop5Records(ref strError, ref dtRecords, "Order Details"));
+            Assert.Equal(5, dtRecords.Rows.Count);
+            Assert.Equal(0, objGeneric.GetAllRecords(ref strError, ref dtRecords, "Order Details"));
+            Assert.Equal(2155, dtRecords.Rows.Count);
         }
 
         [Fact]

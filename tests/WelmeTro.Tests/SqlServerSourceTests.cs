@@ -70,6 +70,21 @@ namespace WelmeTro.Tests
         }
 
         [Fact]
+        public void DatabaseListsShareOneConnection()
+        {
+            // Each login to the stand-in holds one MariaDB connection while it is open.
+            var objSQL = new SQLServer();
+            string strError = string.Empty;
+            int nBefore = MySqlLdapSourcesTests.MariaDbConnections();
+            for (int i = 0; i < 10; i++)
+            {
+                DataTable dtDatabases = new DataTable();
+                Assert.Equal(0, objSQL.GetDatabasesSQL(m_strServer, "wizard", "wizard", ref dtDatabases, ref strError, false));
+            }
+            Assert.InRange(MySqlLdapSourcesTests.MariaDbConnections() - nBefore, 0, 1);
+        }
+
+        [Fact]
         public void WrongPasswordGivesTheLoginError()
         {
             var objSQL = new SQLServer();
