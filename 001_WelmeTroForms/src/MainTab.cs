@@ -106,6 +106,9 @@ namespace WelmeTro.Forms
 									{
 										rbSMS.Checked = true;
 									}
+									// Binds the reloaded list also when the radio choice did not
+									// change and so raised no CheckedChanged.
+									ChangeChannels();
 									m_bResetData = false;
 									iRes = 0;
 								}

@@ -29,13 +29,13 @@ namespace WelmeTro.Tests
             var store = new TestStore("StandaloneProcessing=1\n", strChannels);
             File.AppendAllText(Path.Combine(store.Folder, "options.ini"), "BulkWizardLogFile=" + Path.Combine(store.Folder, "BulkWizard.log") + "\n");
             File.WriteAllText(Path.Combine(store.Folder, "recipients.csv"),
-                "Name,Phone,Email,Note\n" +
-                "Ann,+31611111111,ann@example.org,hi\n" +
-                "Bob,+31622222222,bob@example.org,yo\n" +
-                "Bob,+31622222222,bob@example.org,yo\n" +
-                "Cees,+31633333333,cees@example.org,\"" + new string('x', 170) + "\"\n" +
-                "Dirk,+31644444444,dirk@example.org,ok\n" +
-                "Eva,+31655555555,,ok\n");
+                "Name,PhoneWork,Phone,EmailWork,Email,Note\n" +
+                "Ann,+31701111111,+31611111111,ann@work.example.org,ann@example.org,hi\n" +
+                "Bob,+31702222222,+31622222222,bob@work.example.org,bob@example.org,yo\n" +
+                "Bob,+31702222222,+31622222222,bob@work.example.org,bob@example.org,yo\n" +
+                "Cees,+31703333333,+31633333333,cees@work.example.org,cees@example.org,\"" + new string('x', 170) + "\"\n" +
+                "Dirk,+31704444444,+31644444444,dirk@work.example.org,dirk@example.org,ok\n" +
+                "Eva,+31705555555,+31655555555,eva@work.example.org,,ok\n");
             return store;
         }
 
@@ -69,6 +69,12 @@ namespace WelmeTro.Tests
             Assert.Equal(new[] { "0000 - Any available channel", "3001 - GSM modem", "3002 - SMPP provider" }, wizard.Ui(() => cbbxChannels.Items.Cast<string>().ToArray()));
             Assert.Equal("3001 - GSM modem", wizard.Ui(() => cbbxChannels.Text));
             Assert.True(wizard.NextEnabled);
+
+            // A reset start page loads its channels again, each once.
+            wizard.Ui(() => WizardTabs.ResetDataTab("tabMain"));
+            wizard.Next();
+            wizard.Back();
+            Assert.Equal(new[] { "0000 - Any available channel", "3001 - GSM modem", "3002 - SMPP provider" }, wizard.Ui(() => cbbxChannels.Items.Cast<string>().ToArray()));
 
             wizard.Check("Main_rbEmail", true);
             Assert.Equal(new[] { "(No outgoing E-Mail channels enabled)" }, wizard.Ui(() => cbbxChannels.Items.Cast<string>().ToArray()));
@@ -149,6 +155,12 @@ namespace WelmeTro.Tests
             wizard.Select("CSV_cbbxDelimiters", ";");
             wizard.Select("CSV_cbbxDelimiters", ",");
             Assert.Equal(new[] { "Ann", "Bob", "Bob", "Cees", "Dirk" }, Grid(wizard, "CSV_dgvPreview").Rows.Cast<DataRow>().Select(r => r["Name"].ToString()));
+            // An emptied qualifier builds no reader, so Next waits for one.
+            wizard.SetText("CSV_cbbxTextQualifier", "");
+            Assert.False(wizard.NextEnabled);
+            wizard.Select("CSV_cbbxTextQualifier", "'");
+            Assert.True(wizard.NextEnabled);
+            wizard.Select("CSV_cbbxTextQualifier", "\"");
             wizard.Check("CSV_cbxFirstRowHeader", false);
             Assert.Equal("Name", Grid(wizard, "CSV_dgvPreview").Rows[0][0]);
             wizard.Check("CSV_cbxFirstRowHeader", true);
@@ -167,6 +179,17 @@ namespace WelmeTro.Tests
             UnselectRows(wizard, 1, 3);
             wizard.Next();
 
+            // Back on the records page, every box cleared in the grid itself is refused too.
+            wizard.Back();
+            var dgv = wizard.Control<DataGridView>("RecordsOverview_dgvRecords");
+            wizard.Ui(() => { foreach (DataGridViewRow row in dgv.Rows) row.Cells[0].Value = false; });
+            wizard.Next();
+            Assert.Equal(SMSBulkErrors.GetErrorMessage(50026, string.Empty), wizard.Answer(DialogResult.OK));
+            wizard.Ui(() => dgv.SelectAll());
+            wizard.Click("RecordsOverview_btnSelect");
+            UnselectRows(wizard, 1, 3);
+            wizard.Next();
+
             // W4: data must be hex; a Unicode character asks first; then the message settings.
             Assert.Equal("tabFormatSMSMessage", wizard.CurrentPage);
             wizard.Select("FormatSMS_cbbxToField", "Phone");
@@ -181,6 +204,9 @@ namespace WelmeTro.Tests
             wizard.Select("FormatSMS_cbbxCharacterSet", "Unicode");
             wizard.Select("FormatSMS_cbbxPriority", "High");
             wizard.Check("FormatSMS_cbFlash", true);
+            wizard.SetText("FormatSMS_txtValidity", "5 days");
+            wizard.Next();
+            Assert.Equal(SMSBulkErrors.GetErrorMessage(50027, string.Empty), wizard.Answer(DialogResult.OK));
             wizard.SetText("FormatSMS_txtValidity", "5");
             wizard.Next();
             wizard.NoMessageBox();
@@ -216,6 +242,117 @@ namespace WelmeTro.Tests
             Send(wizard, 50100, "3 SMS Message(s) were successfully created.");
         }
 
+        [Fact]
+        public void SendingWithoutTheMessageStoreShowsItsErrorAndCreatesNothing()
+        {
+            using (var store = NewStore())
+            {
+                WizardHost.Run(store, NewHome(), nameof(SmsWithoutStore));
+                Assert.Empty(store.Messages());
+            }
+        }
+
+        public static void SmsWithoutStore(WizardDriver wizard)
+        {
+            wizard.Next();
+            wizard.Check("MainDatasource_rbCsv", true);
+            wizard.Next();
+            wizard.Click("CSV_btnBrowse");
+            wizard.ChooseFile(Csv);
+            wizard.Next();
+            wizard.Next();
+            wizard.Select("FormatSMS_cbbxToField", "Phone");
+            wizard.SetText("FormatSMS_txtMessageFormat", "Hi %Name%");
+            wizard.Next();
+
+            // The message store's folder is gone by the time the messages are saved.
+            Environment.SetEnvironmentVariable("AXMMCFG_DATA", Path.Combine(Path.GetTempPath(), "no-such-folder-" + Guid.NewGuid().ToString("N")));
+            wizard.Next();
+            wizard.Answer(DialogResult.Yes);
+            WizardDriver.WaitFor(() => wizard.Ui(() => WizardTabs.GetTabClass("tabSendSMSMessages").Validate()) == SMSBulkErrors.SMSBulk_EXIT_APPLICATION ? "" : null, "the sending ended");
+            Assert.Equal(new[] { "True", "The data folder named by AXMMCFG_DATA does not exist.", "0 SMS Message(s) were successfully created." },
+                         wizard.Ui(() => new[] { wizard.Control<Label>("SendSMSMessages_lblError").Visible.ToString(), wizard.Control<Label>("SendSMSMessages_lblError").Text, wizard.Control<Label>("SendSMSMessages_lblHeader").Text }));
+        }
+
+        // W2 database sources, then W9 ///////////////////////////////////////
+
+        [Fact]
+        public void DatabaseSourcesListEveryDatabaseAndTableAndKeepTheirPasswordsEncrypted()
+        {
+            using (var store = NewStore())
+            {
+                string strHome = NewHome();
+                WizardHost.Run(store, strHome, nameof(DatabaseSources));
+                WizardHost.Run(store, strHome, nameof(DatabaseSourcesRestored));
+            }
+        }
+
+        private static string[] Items(WizardDriver wizard, string strComboBox)
+        {
+            return wizard.Ui(() => wizard.Control<ComboBox>(strComboBox).Items.Cast<object>().Select(o => o.ToString()).ToArray());
+        }
+
+        private static string SavedPassword(WizardDriver wizard, object objTab, object objKey)
+        {
+            return wizard.Ui(() => { string strValue = string.Empty; RegistryEditer.SetKeyFolder(objTab); RegistryEditer.Read(objKey, ref strValue); return strValue; });
+        }
+
+        public static void DatabaseSources(WizardDriver wizard)
+        {
+            wizard.Next();
+            wizard.Check("MainDatasource_rbDatabase", true);
+            wizard.Next();
+            wizard.Check("Engine_rbMSSQL", true);
+            wizard.Next();
+
+            // MS SQL Server: every database and every table is listed, the first ones included.
+            Assert.Equal("tabMSSQL", wizard.CurrentPage);
+            wizard.SetText("MSSQL_txtServer", "127.0.0.1,14330");
+            wizard.Check("MSSQL_rbSQL", true);
+            wizard.SetText("MSSQL_txtUser", "wizard");
+            wizard.SetText("MSSQL_txtPassword", "wizard");
+            wizard.Click("MSSQL_btnConnect");
+            Assert.Contains("bulkwizard", Items(wizard, "MSSQL_cmbDatabase"));
+            Assert.Contains("information_schema", Items(wizard, "MSSQL_cmbDatabase"));
+            wizard.Select("MSSQL_cmbDatabase", "bulkwizard");
+            Assert.Equal(new[] { "Select Table", "recipients" }, Items(wizard, "MSSQL_cmbTable"));
+            wizard.Select("MSSQL_cmbTable", "recipients");
+            wizard.Next();
+            Assert.Equal(3, wizard.Ui(() => wizard.Form.m_dtRecords.Rows.Count));
+
+            // MySQL, the same way.
+            wizard.Back();
+            wizard.Back();
+            wizard.Check("Engine_rbMySQL", true);
+            wizard.Next();
+            Assert.Equal("tabMySQL", wizard.CurrentPage);
+            wizard.SetText("MySQL_txtServer", "127.0.0.1");
+            wizard.SetText("MySQL_txtPort", "3306");
+            wizard.SetText("MySQL_txtUser", "wizard");
+            wizard.SetText("MySQL_txtPassword", "wizard");
+            wizard.Click("MySQL_btnConnect");
+            wizard.Select("MySQL_cmbDatabase", "bulkwizard");
+            Assert.Equal(new[] { "Select Table", "recipients" }, Items(wizard, "MySQL_cmbTable"));
+            wizard.Select("MySQL_cmbTable", "recipients");
+            wizard.Next();
+            Assert.Equal(3, wizard.Ui(() => wizard.Form.m_dtRecords.Rows.Count));
+
+            // Neither password is in the registry as it was typed.
+            Assert.DoesNotContain(SavedPassword(wizard, RegistryKeys.MySQL.MySQLTab, RegistryKeys.MySQL.Password), new[] { "", "wizard" });
+            Assert.DoesNotContain(SavedPassword(wizard, RegistryKeys.MSSQL.MSSQLTab, RegistryKeys.MSSQL.Password), new[] { "", "wizard" });
+        }
+
+        public static void DatabaseSourcesRestored(WizardDriver wizard)
+        {
+            wizard.Next();
+            wizard.Next();
+            wizard.Next();
+            // The restored password connects again and the saved table is chosen.
+            Assert.Equal(new[] { "tabMySQL", "wizard", "recipients" }, new[] { wizard.CurrentPage, wizard.Ui(() => wizard.Control<TextBox>("MySQL_txtPassword").Text), wizard.Ui(() => wizard.Control<ComboBox>("MySQL_cmbTable").Text) });
+            wizard.Next();
+            Assert.Equal(3, wizard.Ui(() => wizard.Form.m_dtRecords.Rows.Count));
+        }
+
         // W6-W8 for e-mail ///////////////////////////////////////////////////
 
         [Fact]
@@ -223,7 +360,8 @@ namespace WelmeTro.Tests
         {
             using (var store = NewStore())
             {
-                WizardHost.Run(store, NewHome(), nameof(EmailFromCsv));
+                string strHome = NewHome();
+                WizardHost.Run(store, strHome, nameof(EmailFromCsv));
 
                 XMessage[] messages = store.Messages();
                 Assert.Equal(new[] { "ann@example.org", "cees@example.org", "dirk@example.org" }, messages.Select(m => m.ToAddress));
@@ -234,7 +372,21 @@ namespace WelmeTro.Tests
                     Assert.Equal(new[] { C.MESSAGETYPE_EMAIL, C.MESSAGEDIRECTION_OUT, 1001, C.MESSAGEBODYFORMAT_EMAIL_HTML, C.MESSAGEPRIORITY_LOW },
                                  new[] { m.TypeID, m.DirectionID, m.ChannelID, m.BodyFormatID, m.Priority });
                 });
+
+                // W9: the recipient column comes back as it was chosen.
+                WizardHost.Run(store, strHome, nameof(EmailSettingsRestored));
             }
+        }
+
+        public static void EmailSettingsRestored(WizardDriver wizard)
+        {
+            Assert.True(wizard.Ui(() => wizard.Control<RadioButton>("Main_rbEmail").Checked));
+            wizard.Next();
+            wizard.Next();
+            wizard.Next();
+            UnselectRows(wizard, 1, 2);
+            wizard.Next();
+            Assert.Equal(new[] { "Email", "Hello %Name%" }, wizard.Ui(() => new[] { wizard.Control<ComboBox>("FormatEmail_cbbxTo").Text, wizard.Control<TextBox>("FormatEmail_txtSubject").Text }));
         }
 
         public static void EmailFromCsv(WizardDriver wizard)
@@ -264,6 +416,20 @@ namespace WelmeTro.Tests
             wizard.Next();
 
             Assert.Equal("tabEmailMessagesOverview", wizard.CurrentPage);
+            Assert.Equal(3, wizard.Ui(() => wizard.Control<ListBox>("EMailMessagesOverview_lsbEmails").Items.Count));
+
+            // Dirk left out on the records page: the preview lists two; taken back in, three.
+            wizard.Back();
+            wizard.Back();
+            UnselectRows(wizard, 4);
+            wizard.Next();
+            wizard.Next();
+            Assert.Equal(2, wizard.Ui(() => wizard.Control<ListBox>("EMailMessagesOverview_lsbEmails").Items.Count));
+            wizard.Back();
+            wizard.Back();
+            wizard.Click("RecordsOverview_btnSelect");
+            wizard.Next();
+            wizard.Next();
             Assert.Equal(3, wizard.Ui(() => wizard.Control<ListBox>("EMailMessagesOverview_lsbEmails").Items.Count));
             Send(wizard, 50101, "3 E-Mail Message(s) were successfully created.");
         }
