@@ -1,4 +1,4 @@
-// STAND-IN: not the LumenWorks CSV reader (not served by NuGet). Only the members that 002's CSV
+// STAND-IN: not the LumenWorks CSV reader (not served by NuGet). Only the members that WelmeTro.Core's CSV
 // class uses, as a data reader that DataTable.Load reads; the parsing itself is done by the served
 // CsvHelper package. A malformed record is reported through ParseError and skipped.
 using System;

@@ -1,6 +1,6 @@
 // STAND-IN: not System.Data's OLE DB classes nor the Jet/ACE providers (Mono's System.Data.OleDb
 // only throws "OleDb is not implemented"). Compiled as source into WelmeTro.Core, where these
-// internal types take the place of System.Data's. Only the members that 002's Access, Excel and
+// internal types take the place of System.Data's. Only the members that WelmeTro.Core's Access, Excel and
 // GenericDatabase classes call, for the providers Microsoft.Jet.OLEDB.4.0 and Microsoft.ACE.OLEDB.12.0:
 // a workbook (Extended Properties 'Excel ...', HDR=YES/NO; sheets listed as Name$) is read with the
 // served ExcelDataReader package, an Access file (.mdb, .accdb) with Debian's mdbtools (mdb-tables,

@@ -7,8 +7,8 @@ namespace WelmeTro.Tests
     public class ProcessingProgramsTests
     {
         [Theory]
-        [InlineData("003_StandaloneProcessing")]
-        [InlineData("004_StandaloneProcessing")]
+        [InlineData("Standalone_Processing")]
+        [InlineData("StandaloneProcessing")]
         public void StandaloneProcessingRepliesOnceToEachPendingIncomingMessage(string strPart)
         {
             using (var store = new TestStore())
@@ -40,8 +40,8 @@ namespace WelmeTro.Tests
         }
 
         [Theory]
-        [InlineData("003_StandaloneProcessing")]
-        [InlineData("004_StandaloneProcessing")]
+        [InlineData("Standalone_Processing")]
+        [InlineData("StandaloneProcessing")]
         public void StandaloneProcessingRefusesWhenItIsOff(string strPart)
         {
             using (var store = new TestStore("StandaloneProcessing=0\n"))
@@ -64,13 +64,13 @@ namespace WelmeTro.Tests
                 store.Add(c.MESSAGEDIRECTION_IN, c.MESSAGESTATUS_PENDING, "+3161111", "Poll", "B");
                 store.Add(c.MESSAGEDIRECTION_IN, c.MESSAGESTATUS_SUCCESS, "+3163333", "Poll", "A");
 
-                string strOutput = store.Run("005_HighVolumeProcessing", "HighVolumeProcessing.exe");
+                string strOutput = store.Run("High_Volume_Processing", "HighVolumeProcessing.exe");
 
                 Assert.Contains("]: 1", strOutput);
                 var reply = store.Messages("direction=" + c.MESSAGEDIRECTION_OUT).Single();
                 Assert.Equal(new object[] { "Thanks for your reply", 3001, "Poll", "+3161111", c.MESSAGESTATUS_PENDING },
                              new object[] { reply.Body, reply.ChannelID, reply.FromAddress, reply.ToAddress, reply.StatusID });
-                Assert.Contains("]: 0", store.Run("005_HighVolumeProcessing", "HighVolumeProcessing.exe"));
+                Assert.Contains("]: 0", store.Run("High_Volume_Processing", "HighVolumeProcessing.exe"));
             }
         }
     }

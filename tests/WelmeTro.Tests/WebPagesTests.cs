@@ -13,14 +13,14 @@ using Xunit;
 namespace WelmeTro.Tests
 {
     /// <summary>
-    /// M1-M3: the SMS Messaging Server pages (006), served by its start.sh (nginx + fastcgi-mono-server4) on a
+    /// M1-M3: the SMS Messaging Server pages, served by its start.sh (nginx + fastcgi-mono-server4) on a
     /// free port and a fresh data folder, driven over HTTP with their postbacks and ViewState.
     /// </summary>
     public class WebPagesTests
     {
         private const string Channels = "SMTP;1001;Office mail server;1\nPOP3;2001;Office mailbox;1\nGSMMODEM;3001;GSM modem;1\nSMPP;3002;SMPP provider;1\n";
 
-        /// <summary>The pages' host, started by 006's start.sh and stopped with SIGTERM.</summary>
+        /// <summary>The pages' host, started by SMSMessagingServer's start.sh and stopped with SIGTERM.</summary>
         private sealed class WebHost : IDisposable
         {
             private readonly Process m_process;
@@ -32,7 +32,7 @@ namespace WelmeTro.Tests
                 listener.Start();
                 int nPort = ((IPEndPoint)listener.LocalEndpoint).Port;
                 listener.Stop();
-                var info = new ProcessStartInfo("bash", "\"" + Path.Combine(TestStore.RepoRoot, "006_SMSMessagingServer", "start.sh") + "\" " + nPort) { UseShellExecute = false };
+                var info = new ProcessStartInfo("bash", "\"" + Path.Combine(TestStore.RepoRoot, "SMSMessagingServer", "start.sh") + "\" " + nPort) { UseShellExecute = false };
                 info.EnvironmentVariables["AXMMCFG_DATA"] = strDataFolder;
                 m_process = Process.Start(info);
                 Client = new HttpClient { BaseAddress = new Uri("http://127.0.0.1:" + nPort + "/"), Timeout = TimeSpan.FromSeconds(120) };
@@ -143,7 +143,7 @@ namespace WelmeTro.Tests
                 Assert.Equal(new object[] { c.MESSAGETYPE_SMS, c.MESSAGESTATUS_PENDING, 3001, 1, "+3161111", "Lotto", "YES" },
                              new object[] { received.TypeID, received.StatusID, received.ChannelID, received.BodyFormatID, received.FromAddress, received.ToAddress, received.Body });
 
-                Assert.Contains("]: 1", store.Run("003_StandaloneProcessing", "StandaloneProcessing.exe"));
+                Assert.Contains("]: 1", store.Run("Standalone_Processing", "StandaloneProcessing.exe"));
                 var reply = store.Messages("Body = 'Re: YES'").Single();
                 Assert.Equal(new object[] { "Lotto", "+3161111", c.MESSAGEDIRECTION_OUT }, new object[] { reply.FromAddress, reply.ToAddress, reply.DirectionID });
             }
@@ -180,7 +180,7 @@ namespace WelmeTro.Tests
                 Assert.Equal(new object[] { c.MESSAGETYPE_EMAIL, 2001, "bob@example.org", "info@example.org", "Question", "When?" },
                              new object[] { received.TypeID, received.ChannelID, received.FromAddress, received.ToAddress, received.Subject, received.Body });
 
-                Assert.Contains("]: 1", store.Run("003_StandaloneProcessing", "StandaloneProcessing.exe"));
+                Assert.Contains("]: 1", store.Run("Standalone_Processing", "StandaloneProcessing.exe"));
                 var reply = store.Messages("Body = 'Re: When?'").Single();
                 Assert.Equal(new object[] { "info@example.org", "bob@example.org", c.MESSAGETYPE_EMAIL }, new object[] { reply.FromAddress, reply.ToAddress, reply.TypeID });
             }

@@ -1,5 +1,5 @@
 #!/usr/bin/env bash
-# Serves the pages in src/ (build them first: dotnet build) on http://127.0.0.1:PORT/ with nginx in front of
+# Serves the pages in this folder (build them first: dotnet build) on http://127.0.0.1:PORT/ with nginx in front of
 # fastcgi-mono-server4, until stopped (Ctrl+C or SIGTERM). The stand-in's AXMMCFG_DATA is handed on to the pages.
 # Usage: AXMMCFG_DATA=/path/to/data bash start.sh [PORT]   (PORT defaults to 8080)
 set -euo pipefail
@@ -12,10 +12,10 @@ chmod 755 "$RUN"
 trap 'kill $(jobs -p) 2>/dev/null; wait; rm -rf "$RUN"' EXIT
 trap 'exit 0' TERM INT
 
-sed -e "s|@PORT@|$PORT|g" -e "s|@ROOT@|$HERE/src|g" -e "s|@RUN@|$RUN|g" "$HERE/nginx.conf" > "$RUN/nginx.conf"
+sed -e "s|@PORT@|$PORT|g" -e "s|@ROOT@|$HERE|g" -e "s|@RUN@|$RUN|g" "$HERE/nginx.conf" > "$RUN/nginx.conf"
 # umask 0: nginx's workers (nobody, when started as root) must be able to open the socket.
-(umask 0; exec fastcgi-mono-server4 --applications=/:"$HERE/src" --socket=unix:"$RUN/mono.sock" \
+(umask 0; exec fastcgi-mono-server4 --applications=/:"$HERE" --socket=unix:"$RUN/mono.sock" \
 	--logfile="$RUN/mono.log" --loglevels=Standard) < /dev/null &
 nginx -c "$RUN/nginx.conf" -g 'daemon off;' &
-echo "Serving $HERE/src on http://127.0.0.1:$PORT/ (data: $AXMMCFG_DATA)"
+echo "Serving $HERE on http://127.0.0.1:$PORT/ (data: $AXMMCFG_DATA)"
 wait -n
