@@ -62,7 +62,7 @@ namespace WelmeTro.Core
 
                 // This OLE DB error code is treated as a wrong or missing database password. Every
                 // other OLE DB error counts as a connection failure.
-                if (oleExc.ErrorCode == -2147217843)
+                if (oleExc.ErrorCode == Constants.nErrorCodePassword)
                     nStatus = BulkWizardReturnValues.DatasourceAccessAuthenticationFailed.GetHashCode();
                 else
                     nStatus = BulkWizardReturnValues.DatasourceAccessConnectionFailed.GetHashCode();
@@ -176,7 +176,7 @@ namespace WelmeTro.Core
             {
                 strExceptionMessage = exc.Message;
                 OleDbException oleDbException = exc as OleDbException;
-                if (oleDbException != null && oleDbException.ErrorCode == -2147217843)
+                if (oleDbException != null && oleDbException.ErrorCode == Constants.nErrorCodePassword)
                     nResult = BulkWizardReturnValues.DatasourceAccessAuthenticationFailed.GetHashCode();
                 else
                     nResult = BulkWizardReturnValues.DatasourceAccessConnectionFailed.GetHashCode();

@@ -48,7 +48,7 @@ namespace WelmeTro.Core
             {
 	            // The connection stays null here, and CloseExcelConnection below checks for null
 	            // before closing.
-	            nResult = 50005; // data file not a valid Excel file
+	            nResult = SMSBulkErrors.SMSbulk_Invalid_EXCEL_EXTENSION; // data file not a valid Excel file
 	            bValidExtension = false;
             }
 

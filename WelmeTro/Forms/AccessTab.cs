@@ -130,7 +130,7 @@ namespace WelmeTro.Forms
             }
             else
             {
-                iReturnValue = 50027;
+                iReturnValue = SMSBulkErrors.SMSbulk_FILL_IN_ALL_REQUIRED_FIELDS;
                 goto Exit_Path;
             }
 
@@ -208,9 +208,9 @@ namespace WelmeTro.Forms
 
             // 50019 means the file needs a password. The loop keeps asking until a check succeeds
             // or the user closes the dialog.
-            if ((iReturnValue = this.m_objAccess.InitAccessConnection(ref strExceptionMessage, txtDatabase.Text)) == 50019)   //no user name or password transmitted
+            if ((iReturnValue = this.m_objAccess.InitAccessConnection(ref strExceptionMessage, txtDatabase.Text)) == SMSBulkErrors.SMSbulk_FAILED_ACCESS_PASSWORD)   //no user name or password transmitted
             {
-                while (iReturnValue == 50019)
+                while (iReturnValue == SMSBulkErrors.SMSbulk_FAILED_ACCESS_PASSWORD)
                 {
                     // A stored password is tried once, then cleared so that a wrong one falls
                     // through to the prompt on the next pass.

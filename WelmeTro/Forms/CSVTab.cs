@@ -354,7 +354,7 @@ namespace WelmeTro.Forms
                 // leaves Next disabled.
                 if ((cbbxTextQualifier.Text.Length == 0) || (cbbxDelimiters.Text.Length == 0))
                 {
-                    nRetVal = 50023;
+                    nRetVal = SMSBulkErrors.SMSbulk_NO_DELIMITER_SELECTED;
                     m_Form.btnNext.Enabled = false;
                     m_bEnableNext = false;
                 }

@@ -131,7 +131,7 @@ namespace WelmeTro.Forms
             int iRetVal = 0;
             // The question text is a format string whose {0} receives the message count, for
             // example 120 for 120 generated messages.
-            DialogResult result = MessageBox.Show(String.Format(WelmeTro.Core.SMSBulkErrors.GetQuestionMessage(50101), m_Form.LsEMailMessages.Count),
+            DialogResult result = MessageBox.Show(String.Format(WelmeTro.Core.SMSBulkErrors.GetQuestionMessage(WelmeTro.Core.SMSBulkErrors.SMSbulk_EMAIL_QUESTION_CONTINUE_CREATING_MESSAGES), m_Form.LsEMailMessages.Count),
                                                   m_Form.Text,
                                                   MessageBoxButtons.YesNoCancel,
                                                   MessageBoxIcon.Question,
@@ -144,7 +144,7 @@ namespace WelmeTro.Forms
             {
                 // No and Cancel are treated alike and return -100, a value distinct from the -1
                 // error result used by the other tabs.
-                iRetVal = -100;
+                iRetVal = Core.SMSBulkErrors.SMSBulk_CANCEL;
             }
 
             Core.Logger.WriteLine(String.Format("<< EmailMessagesOverviewTab::Validate, result:{0}", iRetVal));

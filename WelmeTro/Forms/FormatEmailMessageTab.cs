@@ -209,7 +209,7 @@ namespace WelmeTro.Forms
                 {
                     // No row produced a message; 50029 is handed back as the error code and
                     // m_bRecreateMessages stays set, so the next Validate rebuilds again.
-                    iRet = 50029;
+                    iRet = SMSBulkErrors.SMSbulk_NO_RECORDS_LEFT_AFTER_PARSING;
                 }
                 else
                 {

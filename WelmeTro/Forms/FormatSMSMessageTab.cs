@@ -156,10 +156,10 @@ namespace WelmeTro.Forms
           chChar = sText[i];
           if (chChar > 255)
           {
-            iReturn = 50024;
+            iReturn = SMSBulkErrors.SMSbulk_WARNING_UNICODE_DETECTED;
             if (MessageBox.Show(SMSBulkErrors.GetErrorMessage(iReturn, string.Empty), m_Form.Text, MessageBoxButtons.YesNo, MessageBoxIcon.Warning, System.Windows.Forms.MessageBoxDefaultButton.Button1) == System.Windows.Forms.DialogResult.No)
             {
-              iReturn = -100;
+              iReturn = SMSBulkErrors.SMSBulk_CANCEL;
               return iReturn;
             }
             else
@@ -178,8 +178,8 @@ namespace WelmeTro.Forms
         sData = sData.Replace(",", "");
         if (((sData.Length % 2) != 0) || (!Regex.IsMatch(sData, @"\A\b[0-9a-fA-F]+\b\Z")))
         {
-          MessageBox.Show(SMSBulkErrors.GetErrorMessage(50032, string.Empty), m_Form.Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
-          iReturn = -100;
+          MessageBox.Show(SMSBulkErrors.GetErrorMessage(SMSBulkErrors.SMSbulk_INVALID_HEX_DATA, string.Empty), m_Form.Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
+          iReturn = SMSBulkErrors.SMSBulk_CANCEL;
           return iReturn;
         }
       }
@@ -237,7 +237,7 @@ namespace WelmeTro.Forms
         // returned.
         if (LsCreatedMessages.Count == 0)
         {
-          iReturn = 50029;
+          iReturn = SMSBulkErrors.SMSbulk_NO_RECORDS_LEFT_AFTER_PARSING;
         }
         else
         {
@@ -300,7 +300,7 @@ namespace WelmeTro.Forms
       Logger.WriteLine(string.Format("<< FormatSMSMessageTab::Validate, result:{0}", iReturn));
       SaveRegSettings();
       // Every other path that gets this far returns 0, whatever iReturn held before.
-      if (iReturn != 50029)
+      if (iReturn != SMSBulkErrors.SMSbulk_NO_RECORDS_LEFT_AFTER_PARSING)
         iReturn = 0;
 
       return iReturn;

@@ -330,7 +330,7 @@ namespace WelmeTro.Forms
             }
             else
             {
-                System.Windows.Forms.MessageBox.Show(SMSBulkErrors.GetErrorMessage(50027, string.Empty), this.m_Form.Text,
+                System.Windows.Forms.MessageBox.Show(SMSBulkErrors.GetErrorMessage(SMSBulkErrors.SMSbulk_FILL_IN_ALL_REQUIRED_FIELDS, string.Empty), this.m_Form.Text,
                     System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
                 iResult = 0;
             }

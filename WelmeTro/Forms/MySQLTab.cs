@@ -276,7 +276,7 @@ namespace WelmeTro.Forms
             }
             else
             {
-                iRetCode = 50027;
+                iRetCode = SMSBulkErrors.SMSbulk_FILL_IN_ALL_REQUIRED_FIELDS;
             }
 
             if (iRetCode != 0)

@@ -82,7 +82,7 @@ namespace WelmeTro.Forms
                 {
                     m_Form.btnNext.Enabled = false;
 
-                    iReturnValue = 50025;
+                    iReturnValue = SMSBulkErrors.SMSbulk_NO_RECORDS_FOUND_IN_DATASOURCE;
                     MessageBox.Show(SMSBulkErrors.GetErrorMessage(iReturnValue, string.Empty), m_Form.Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
                     goto Exit_Path;
                 }
@@ -171,7 +171,7 @@ namespace WelmeTro.Forms
 
                 if (bSelected == false)
                 {
-                    iReturnValue = 50026;
+                    iReturnValue = SMSBulkErrors.SMSbulk_NO_RECORDS_SELECTED;
                     goto Exit_Path;
                 }
 
@@ -222,7 +222,7 @@ namespace WelmeTro.Forms
             {
                 // 50025 is reported when the source returned no rows. Next then stays in its
                 // current state.
-                iReturnValue = 50025;
+                iReturnValue = SMSBulkErrors.SMSbulk_NO_RECORDS_FOUND_IN_DATASOURCE;
                 goto Exit_Path;
             }
 

@@ -139,14 +139,14 @@ namespace WelmeTro.Forms
 			Logger.WriteLine(">> MessagesOverviewTab::GetNextPage");
 
 			int iRes = -1;
-			DialogResult result = MessageBox.Show(string.Format(SMSBulkErrors.GetQuestionMessage(50100), m_Form.LsSMSMessages.Count), m_Form.Text, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1);
+			DialogResult result = MessageBox.Show(string.Format(SMSBulkErrors.GetQuestionMessage(SMSBulkErrors.SMSbulk_SMS_QUESTION_CONTINUE_CREATING_MESSAGES), m_Form.LsSMSMessages.Count), m_Form.Text, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1);
 			if(result == DialogResult.Yes)
 			{
 				iRes = 0;
 			}
 			else
 			{
-				iRes = -100;
+				iRes = SMSBulkErrors.SMSBulk_CANCEL;
 			}
 			
 			Logger.WriteLine(string.Format("<< MessagesOverviewTab::GetNextPage, result:{0}", iRes));
@@ -222,11 +222,11 @@ namespace WelmeTro.Forms
 			{
 				if (m_Form.ICharacterSetID == m_Form.m_objConstants.MESSAGECHARSET_UNICODE)
 				{
-					this.txtMaxSMSMessageLength.Text = 70.ToString();
+					this.txtMaxSMSMessageLength.Text = Constants.nDefaultMaxCharacterInMessageUnicode.ToString();
 				}
 				else
 				{
-					this.txtMaxSMSMessageLength.Text = 160.ToString();
+					this.txtMaxSMSMessageLength.Text = Constants.nDefaultMaxCharactersInMessage.ToString();
 				}
 			}
 			iMaxMessageLength = Convert.ToInt32(this.txtMaxSMSMessageLength.Text);

@@ -218,7 +218,7 @@ namespace WelmeTro.Forms
                         if ((iReturnCode = _dbMessage.LastError) == 0)
                             break;
                     }
-                    while (iAttempt++ <= 3);
+                    while (iAttempt++ <= Constants.nMaxSMSRetry);
 
                     if (iReturnCode != 0)
                         break;
@@ -265,7 +265,7 @@ namespace WelmeTro.Forms
                         if ((iReturnCode = _dbMessage.LastError) == 0)
                             break;
                     }
-                    while (iAttempt++ <= 3);
+                    while (iAttempt++ <= Constants.nMaxSMSRetry);
 
                     if (iReturnCode != 0)
                         break;
@@ -281,7 +281,7 @@ namespace WelmeTro.Forms
                     {
                         // The UI is updated every 25 messages (0, 25, 50, ...) to limit
                         // cross-thread calls.
-                        if (iCounter % 25 == 0)
+                        if (iCounter % Constants.nMessagesPerTick == 0)
                         {
                             m_Form.ChangeProgressBarValue(iCounter);
                             m_Form.ChangeSendSMSMessage_lblMessageCount(string.Format("({0}/{1})", iCounter, this.progProgress.Maximum));
@@ -307,7 +307,7 @@ namespace WelmeTro.Forms
         
             Cursor.Current = Cursors.Default;
 
-            this.m_LastError = -101;
+            this.m_LastError = SMSBulkErrors.SMSBulk_EXIT_APPLICATION;
 
             if (iReturnCode != 0)
                 m_Form.SetErrorAfterMessagesSent(SMSBulkErrors.GetErrorMessage(iReturnCode, string.Empty));
