@@ -77,8 +77,6 @@ namespace WelmeTro.Core
             // The path is resolved against the current working directory, so a relative path
             // depends on where the process was started.
             string strFullPath = System.IO.Path.GetFullPath(m_strPath);
-            string filename = System.IO.Path.GetFileName(strFullPath);
-            string path = System.IO.Path.GetDirectoryName(strFullPath);
 
             dtRecords.Clear();
             dtRecords.Dispose();
@@ -152,9 +150,6 @@ namespace WelmeTro.Core
 
             if (bPathResolved)
             {
-                string filename = System.IO.Path.GetFileName(strFullPath);
-                string path = System.IO.Path.GetDirectoryName(strFullPath);
-
                 DataTable dtAllRecords = new DataTable();
 
                 var csvReader = new CsvReader(new StringReader(System.IO.File.ReadAllText(strFullPath, GetEncoding())),

@@ -53,9 +53,7 @@ namespace WelmeTro.Core
         /// </summary>
         public static string GetQuestionMessage(int iErrorCode)
         {
-            string strMessage = string.Empty;
-            strMessage = GetErrorDescription(iErrorCode);
-            return strMessage;
+            return GetErrorDescription(iErrorCode);
         }
 
         private static string GetErrorDescription(int iErrorCode)

@@ -65,7 +65,7 @@ namespace WelmeTro.Forms
             cbxFirstRowHeader.CheckedChanged += new EventHandler(cbxFirstRowHeader_CheckedChanged);
             cbxRemoveDuplicateRecords.CheckedChanged += new EventHandler(cbxRemoveDuplicateRecords_CheckedChanged);
 
-            Logger.WriteLine("<< " + this.GetType().Name + string.Format(", result:{0}", (int)0));
+            Logger.WriteLine("<< " + this.GetType().Name + string.Format(", result:{0}", 0));
         } // end constructor
         #endregion
 
@@ -105,8 +105,8 @@ namespace WelmeTro.Forms
                 ReadRegSettings();
             }
 
-            Logger.WriteLine("<< CSVTab::Initialize" + string.Format(", result:{0}", (int)0));
-            return (int)0;
+            Logger.WriteLine("<< CSVTab::Initialize" + string.Format(", result:{0}", 0));
+            return 0;
         } // end function
 
         public void ResetData()
@@ -115,14 +115,14 @@ namespace WelmeTro.Forms
             // set the reset state...
             m_bResetData = true;
 
-            Logger.WriteLine("<< CSVTab::ResetData" + string.Format(", result:{0}", (int)0));
+            Logger.WriteLine("<< CSVTab::ResetData" + string.Format(", result:{0}", 0));
         } // end function
 
         public iTab GetPreviousPage()
         {
             Logger.WriteLine(">> CSVTab::GetPreviousPage");
 
-            Logger.WriteLine("<< CSVTab::GetPreviousPage" + string.Format(", result:{0}", (int)0));
+            Logger.WriteLine("<< CSVTab::GetPreviousPage" + string.Format(", result:{0}", 0));
             return WizardTabs.GetTabClass(@"tabMainDatasource");
         } // end function
 
@@ -130,7 +130,7 @@ namespace WelmeTro.Forms
         {
             Logger.WriteLine(">> CSVTab::GetNextPage");
 
-            Logger.WriteLine("<< CSVTab::GetNextPage" + string.Format(", result:{0}", (int)0));
+            Logger.WriteLine("<< CSVTab::GetNextPage" + string.Format(", result:{0}", 0));
 
             return WizardTabs.GetTabClass(@"tabRecordsOverview");
         } // end function
@@ -171,7 +171,7 @@ namespace WelmeTro.Forms
 
             Cursor.Current = Cursors.Default;
 
-            Logger.WriteLine(string.Format("<< CSVTab::GetNextPage, result:{0}", (int)nRetVal));
+            Logger.WriteLine(string.Format("<< CSVTab::GetNextPage, result:{0}", nRetVal));
             return nRetVal;
         } // end function
 
@@ -202,7 +202,7 @@ namespace WelmeTro.Forms
                 dgvPreview.DataSource = null;
                 MessageBox.Show(SMSBulkErrors.GetErrorMessage(nRetVal, strExceptionMessage), m_Form.Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
-            Logger.WriteLine(string.Format("<< CSVTab::cbxFirstRowHeader_CheckedChanged, result:{0}", (int)nRetVal));
+            Logger.WriteLine(string.Format("<< CSVTab::cbxFirstRowHeader_CheckedChanged, result:{0}", nRetVal));
         } // end function
 
         private void cbxRemoveDuplicateRecords_CheckedChanged(object sender, EventArgs e)
@@ -230,7 +230,7 @@ namespace WelmeTro.Forms
                 dgvPreview.DataSource = null;
                 MessageBox.Show(SMSBulkErrors.GetErrorMessage(nRetVal, strExceptionMessage), m_Form.Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
-            Logger.WriteLine(string.Format("<< CSVTab::cbxRemoveDuplicateRecords_CheckedChanged, result:{0}", (int)nRetVal));
+            Logger.WriteLine(string.Format("<< CSVTab::cbxRemoveDuplicateRecords_CheckedChanged, result:{0}", nRetVal));
         } // end function
 
         private void cbbxTextQualifier_TextChanged(object sender, EventArgs e)
@@ -282,7 +282,7 @@ namespace WelmeTro.Forms
                 dgvPreview.DataSource = null;
                 MessageBox.Show(SMSBulkErrors.GetErrorMessage(nRetVal, strExceptionMessage), m_Form.Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
-            Logger.WriteLine(string.Format("<< CSVTab::cbbxTextQualifier_TextChanged, result:{0}", (int)nRetVal));
+            Logger.WriteLine(string.Format("<< CSVTab::cbbxTextQualifier_TextChanged, result:{0}", nRetVal));
         } // end function
 
         private void cbbxDelimiters_TextChanged(object sender, EventArgs e)
@@ -379,7 +379,7 @@ namespace WelmeTro.Forms
             }
 
             dlg.Dispose();
-            Logger.WriteLine(string.Format("<< CSVTab::btnBrowse_Click, result:{0}", (int)nRetVal));
+            Logger.WriteLine(string.Format("<< CSVTab::btnBrowse_Click, result:{0}", nRetVal));
         } // end function
 
         /// <summary>
@@ -424,7 +424,7 @@ namespace WelmeTro.Forms
             btnBrowse.Enabled = true;
             Cursor.Current = Cursors.Default;
 
-            Logger.WriteLine(string.Format("<< frmCSVFileSelect::RefreshCSV, result:{0}", (int)nRetVal));
+            Logger.WriteLine(string.Format("<< frmCSVFileSelect::RefreshCSV, result:{0}", nRetVal));
             return nRetVal;
         } // end function
 
@@ -451,7 +451,7 @@ namespace WelmeTro.Forms
                 strDelimitersFormat = cbbxDelimiters.Text;
             }
 
-            Logger.WriteLine(string.Format("<< frmCSVFileSelect::GetFormat, result:{0}", (int)0));
+            Logger.WriteLine(string.Format("<< frmCSVFileSelect::GetFormat, result:{0}", 0));
             return strDelimitersFormat;
         } // end function
 

@@ -34,7 +34,7 @@ namespace WelmeTro.Forms
             rbAccess = m_Tab.Controls[@"Engine_rbAccess"] as RadioButton;
             rbGenericDatabase = m_Tab.Controls[@"Engine_rbGenericDatabase"] as RadioButton;
 
-            Logger.WriteLine("<< " + this.GetType().Name + string.Format(", result:{0}", (int)0));
+            Logger.WriteLine("<< " + this.GetType().Name + string.Format(", result:{0}", 0));
         } // end constructor
         #endregion
 
@@ -73,8 +73,8 @@ namespace WelmeTro.Forms
             // load the saved settings...
             ReadRegSettings();
 
-            Logger.WriteLine("<< DbEngineSelectTab::Initialize" + string.Format(", result:{0}", (int)0));
-            return (int)0;
+            Logger.WriteLine("<< DbEngineSelectTab::Initialize" + string.Format(", result:{0}", 0));
+            return 0;
         } // end function
 
         public void ResetData()
@@ -83,14 +83,14 @@ namespace WelmeTro.Forms
             // set the reset state...
             bResetData = true;
 
-            Logger.WriteLine("<< DbEngineSelectTab::ResetData" + string.Format(", result:{0}", (int)0));
+            Logger.WriteLine("<< DbEngineSelectTab::ResetData" + string.Format(", result:{0}", 0));
         } // end function
 
         public iTab GetPreviousPage()
         {
             Logger.WriteLine(">> DbEngineSelectTab::GetPreviousPage");
 
-            Logger.WriteLine("<< DbEngineSelectTab::GetPreviousPage" + string.Format(", result:{0}", (int)0));
+            Logger.WriteLine("<< DbEngineSelectTab::GetPreviousPage" + string.Format(", result:{0}", 0));
             return WizardTabs.GetTabClass(@"tabMainDatasource");
         } // end function
 
@@ -98,7 +98,7 @@ namespace WelmeTro.Forms
         {
             Logger.WriteLine(">> DbEngineSelectTab::GetNextPage");
 
-            Logger.WriteLine("<< DbEngineSelectTab::GetNextPage" + string.Format(", result:{0}", (int)0));
+            Logger.WriteLine("<< DbEngineSelectTab::GetNextPage" + string.Format(", result:{0}", 0));
 
             // The checks run in order, so if several buttons were somehow checked the first match
             // wins; with none checked the wizard goes back to the data source page.

@@ -138,7 +138,6 @@ namespace WelmeTro.Forms
 
             m_dtRecords = new System.Data.DataTable();
 
-            string strQuery = string.Empty;
             string strErrorMsg = string.Empty;
 
             if (cmbTable.SelectedIndex != 0)
@@ -251,7 +250,6 @@ namespace WelmeTro.Forms
                 cmbTable.Visible = false;
                 lblTable.Visible = false;
 
-                string strNoValue = string.Empty;
                 Cursor.Current = Cursors.WaitCursor;
                 DataTable dtDatabaseList = new DataTable();
 
