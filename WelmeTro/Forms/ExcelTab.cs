@@ -228,13 +228,13 @@ namespace WelmeTro.Forms
 
                     if (!bRefreshOnlyData)
                     {
-                        List<String> ls = new List<String>();
+                        List<String> lsSheets = new List<String>();
                         cbbxSheets.Items.Clear();
-                        if ((iResult = m_objExcel.GetExcelSheets(ref ls, ref strErrorArgument)) == 0)
+                        if ((iResult = m_objExcel.GetExcelSheets(ref lsSheets, ref strErrorArgument)) == 0)
                         {
-                            foreach (string ls1 in ls)
+                            foreach (string strSheet in lsSheets)
                             {
-                                cbbxSheets.Items.Add(ls1);
+                                cbbxSheets.Items.Add(strSheet);
                             }
 
                             cbbxSheets.Enabled = true;

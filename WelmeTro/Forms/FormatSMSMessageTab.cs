@@ -253,7 +253,7 @@ namespace WelmeTro.Forms
       m_iLastToIndex = cbbxToField.SelectedIndex;
 
       // Combo texts that match no branch leave their value at 0.
-      int MessageBodyFormat = 0, MessageCharSet = 0, MessagePriority = 0, MessageModifier = 0, AMSDUHeader = 0, iValidity = 0;
+      int MessageBodyFormat = 0, MessageCharSet = 0, MessagePriority = 0, MessageModifier = 0, MessageUDH = 0, iValidity = 0;
 
       if (cbbxFormat.Text == "Text")
         MessageBodyFormat = m_Form.m_objConstants.MESSAGEBODYFORMAT_SMS_TEXT;
@@ -291,11 +291,11 @@ namespace WelmeTro.Forms
         iValidity = 0;
 
       if (cbUDH.Checked == true)
-        AMSDUHeader = m_Form.m_objConstants.MESSAGEMODIFIER_SMS_UDH;
+        MessageUDH = m_Form.m_objConstants.MESSAGEMODIFIER_SMS_UDH;
       else
-        AMSDUHeader = 0;
+        MessageUDH = 0;
 
-      m_Form.SetMessageVariables(MessageModifier, AMSDUHeader, iValidity, MessageBodyFormat, MessageCharSet, MessagePriority, String.Empty, String.Empty);
+      m_Form.SetMessageVariables(MessageModifier, MessageUDH, iValidity, MessageBodyFormat, MessageCharSet, MessagePriority, String.Empty, String.Empty);
 
       Logger.WriteLine(string.Format("<< FormatSMSMessageTab::Validate, result:{0}", iReturn));
       SaveRegSettings();

@@ -13,7 +13,7 @@ namespace WelmeTro.Forms
 		public const string Wizard_ExcelTab =						"tabExcel";
 		public const string Wizard_RecordsOverviewTab =				"tabRecordsOverview";
 
-		public const string Wizard_MSQQLTab =						"tabMSSQL";
+		public const string Wizard_MSSQLTab =						"tabMSSQL";
 		public const string Wizard_CSVTab =							"tabCSV";
 		public const string Wizard_LDAPTab =						"tabLDAP";
 		public const string Wizard_MySQLTab =						"tabMySQL";
@@ -63,7 +63,7 @@ namespace WelmeTro.Forms
 					return objExcelTab;
                 case Wizard_RecordsOverviewTab:
 					return objRecordsOverviewTab;
-				case Wizard_MSQQLTab:
+				case Wizard_MSSQLTab:
 					return objMSSQLTab;
 				case Wizard_CSVTab:
 					return objCSVTab;
@@ -113,7 +113,7 @@ namespace WelmeTro.Forms
                 case Wizard_RecordsOverviewTab:
 					objRecordsOverviewTab.ResetData();
 					break;
-				case Wizard_MSQQLTab:
+				case Wizard_MSSQLTab:
 					objMSSQLTab.ResetData();
 					break;
 				case Wizard_CSVTab:
