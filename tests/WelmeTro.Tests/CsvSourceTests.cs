@@ -6,7 +6,7 @@ using Xunit;
 
 namespace WelmeTro.Tests
 {
-    /// <summary>W2's CSV source: the core CSV class as CSVTab calls it (ANSI, preview, then the full read).</summary>
+    /// <summary>The CSV data source: the core CSV class as CSVTab calls it (ANSI, preview, then the full read).</summary>
     public class CsvSourceTests
     {
         private static CSV NewCsv(byte[] abContent)

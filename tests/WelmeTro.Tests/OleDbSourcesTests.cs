@@ -7,7 +7,7 @@ using Xunit;
 
 namespace WelmeTro.Tests
 {
-    /// <summary>W2's OLE DB sources (Excel sheet, Access table, generic connection string), through WelmeTro.Core's classes as their tabs call them.</summary>
+    /// <summary>The OLE DB data sources (Excel sheet, Access table, generic connection string), through WelmeTro.Core's classes as their tabs call them.</summary>
     public class OleDbSourcesTests
     {
         private static string Workbook(string strName) { return Path.Combine(TestStore.RepoRoot, "tests", "WelmeTro.Tests", "Workbooks", strName); }

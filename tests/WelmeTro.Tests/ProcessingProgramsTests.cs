@@ -3,7 +3,7 @@ using Xunit;
 
 namespace WelmeTro.Tests
 {
-    /// <summary>S1, S2 and H1: the processing programs answer the incoming, pending messages.</summary>
+    /// <summary>The processing programs answer the incoming, pending messages.</summary>
     public class ProcessingProgramsTests
     {
         [Theory]

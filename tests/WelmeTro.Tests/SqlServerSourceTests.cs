@@ -41,7 +41,7 @@ namespace WelmeTro.Tests
         }
     }
 
-    /// <summary>W2 MS SQL Server source: the core SQLServer class as MSSQLTab calls it, with a SQL login, against the stand-in.</summary>
+    /// <summary>The MS SQL Server data source: the core SQLServer class as MSSQLTab calls it, with a SQL login, against the stand-in.</summary>
     public class SqlServerSourceTests : IClassFixture<SqlServerStandIn>
     {
         private readonly string m_strServer;

@@ -13,7 +13,7 @@ using Xunit;
 namespace WelmeTro.Tests
 {
     /// <summary>
-    /// M1-M3: the SMS Messaging Server pages, served by its start.sh (nginx + fastcgi-mono-server4) on a
+    /// The SMS Messaging Server pages, served by its start.sh (nginx + fastcgi-mono-server4) on a
     /// free port and a fresh data folder, driven over HTTP with their postbacks and ViewState.
     /// </summary>
     public class WebPagesTests

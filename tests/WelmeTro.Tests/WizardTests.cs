@@ -11,7 +11,7 @@ using Xunit;
 namespace WelmeTro.Tests
 {
     /// <summary>
-    /// The Bulk Message Wizard's jobs (W1-W10), each driven through Program.Main's window in a
+    /// The Bulk Message Wizard's jobs, each driven through Program.Main's window in a
     /// process of its own (WizardHost). The static methods with a WizardDriver argument run in that
     /// process; the facts start them and check what they left in the message database.
     /// </summary>
@@ -46,7 +46,7 @@ namespace WelmeTro.Tests
             return strHome;
         }
 
-        // W1 and W10 //////////////////////////////////////////////////////////
+        // Start page and trace log ////////////////////////////////////////////
 
         [Fact]
         public void StartPageListsTheEnabledChannelsOfEachKindAndWritesTheTraceLog()
@@ -81,7 +81,7 @@ namespace WelmeTro.Tests
             Assert.False(wizard.NextEnabled);
         }
 
-        // W2-W5, W8 for SMS, then W9 ////////////////////////////////////////
+        // SMS from a CSV file, then the restored settings ///////////////////
 
         private static readonly XConstants C = new XConstants();
 
@@ -102,7 +102,7 @@ namespace WelmeTro.Tests
                                  new[] { m.TypeID, m.DirectionID, m.StatusID, m.ChannelID, m.Priority, m.BodyFormatID, m.CharsetID, m.Modifier });
                 });
 
-                // W9: a second run on the same registry finds every page as it was left, and sends data.
+                // A second run on the same registry finds every page as it was left, and sends data.
                 WizardHost.Run(store, strHome, nameof(SmsSettingsRestored));
                 XMessage[] data = store.Messages().Skip(3).ToArray();
                 Assert.Equal(3, data.Length);
@@ -145,7 +145,7 @@ namespace WelmeTro.Tests
             wizard.Check("MainDatasource_rbCsv", true);
             wizard.Next();
 
-            // W2: an emptied delimiter, then the file; then the preview and its options.
+            // Data source: an emptied delimiter, then the file; then the preview and its options.
             Assert.Equal("tabCSV", wizard.CurrentPage);
             wizard.SetText("CSV_cbbxDelimiters", "");
             wizard.Click("CSV_btnBrowse");
@@ -168,7 +168,7 @@ namespace WelmeTro.Tests
             Assert.Equal(new[] { "Ann", "Bob", "Cees", "Dirk", "Eva" }, Grid(wizard, "CSV_dgvPreview").Rows.Cast<DataRow>().Select(r => r["Name"].ToString()));
             wizard.Next();
 
-            // W3: every row loaded; none selected is refused, then Bob and Dirk are left out.
+            // Records: every row loaded; none selected is refused, then Bob and Dirk are left out.
             Assert.Equal("tabRecordsOverview", wizard.CurrentPage);
             Assert.Equal(5, wizard.Ui(() => wizard.Form.m_dtRecords.Rows.Count));
             UnselectRows(wizard, 0, 1, 2, 3, 4);
@@ -190,7 +190,7 @@ namespace WelmeTro.Tests
             UnselectRows(wizard, 1, 3);
             wizard.Next();
 
-            // W4: data must be hex; a Unicode character asks first; then the message settings.
+            // Format: data must be hex; a Unicode character asks first; then the message settings.
             Assert.Equal("tabFormatSMSMessage", wizard.CurrentPage);
             wizard.Select("FormatSMS_cbbxToField", "Phone");
             wizard.Select("FormatSMS_cbbxFormat", "Data");
@@ -211,14 +211,14 @@ namespace WelmeTro.Tests
             wizard.Next();
             wizard.NoMessageBox();
 
-            // W5: the preview lists each message; the too-long filter only Cees's.
+            // Preview: the preview lists each message; the too-long filter only Cees's.
             Assert.Equal("tabSMSMessagesOverview", wizard.CurrentPage);
             var lsbMessages = wizard.Control<ListBox>("SMSMessagesOverview_lsbMessages");
             Assert.Equal(3, wizard.Ui(() => lsbMessages.Items.Count));
             wizard.Select("SMSMessagesOverview_cbbxMessagesToLong", wizard.Ui(() => wizard.Control<ComboBox>("SMSMessagesOverview_cbbxMessagesToLong").Items[1].ToString()));
             Assert.Equal(new[] { "+31633333333" }, wizard.Ui(() => lsbMessages.Items.Cast<SMSMessage>().Select(m => m.PhoneNumber).ToArray()));
 
-            // W8
+            // Create the messages.
             Send(wizard, 50100, "3 SMS Message(s) were successfully created.");
         }
 
@@ -274,7 +274,7 @@ namespace WelmeTro.Tests
                          wizard.Ui(() => new[] { wizard.Control<Label>("SendSMSMessages_lblError").Visible.ToString(), wizard.Control<Label>("SendSMSMessages_lblError").Text, wizard.Control<Label>("SendSMSMessages_lblHeader").Text }));
         }
 
-        // W2 database sources, then W9 ///////////////////////////////////////
+        // Database sources, then their restored settings ////////////////////
 
         [Fact]
         public void DatabaseSourcesListEveryDatabaseAndTableAndKeepTheirPasswordsEncrypted()
@@ -353,7 +353,7 @@ namespace WelmeTro.Tests
             Assert.Equal(3, wizard.Ui(() => wizard.Form.m_dtRecords.Rows.Count));
         }
 
-        // W6-W8 for e-mail ///////////////////////////////////////////////////
+        // E-mail ///////////////////////////////////////////////////////////
 
         [Fact]
         public void CsvRecipientsBecomeOneEmailPerCheckedRowWithCcAndBcc()
@@ -373,7 +373,7 @@ namespace WelmeTro.Tests
                                  new[] { m.TypeID, m.DirectionID, m.ChannelID, m.BodyFormatID, m.Priority });
                 });
 
-                // W9: the recipient column comes back as it was chosen.
+                // The recipient column comes back as it was chosen.
                 WizardHost.Run(store, strHome, nameof(EmailSettingsRestored));
             }
         }
